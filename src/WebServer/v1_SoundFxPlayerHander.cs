@@ -1,6 +1,4 @@
 using Ceen;
-using VELBELIX.TaskHandler;
-using VELBELIX.Utility;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

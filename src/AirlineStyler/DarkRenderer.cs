@@ -1,0 +1,8 @@
+using System.Windows.Forms;
+
+namespace VELBELIX.AirlineStyler
+{
+    public class DarkRenderer : ToolStripProfessionalRenderer
+    {
+    }
+}

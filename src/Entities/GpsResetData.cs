@@ -1,0 +1,7 @@
+namespace VELBELIX.entities
+{
+    public class GpsResetData
+    {
+        public string guid;
+    }
+}

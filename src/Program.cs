@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace VELBELIX
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main(string[] args)
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+            AutoStart.removeOldAutoStart();
+            Application.Run(new MainForm(args));
+        }
+    }
+}

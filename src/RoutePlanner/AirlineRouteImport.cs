@@ -1,0 +1,7 @@
+namespace VELBELIX.RoutePlanner
+{
+    public class AirlineRouteImport
+    {
+        public AirlineRouteImport(string json) { throw new System.NotImplementedException(); }
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace VELBELIX.RoutePlanner
+{
+    public class RoutePlannerServiceException : Exception
+    {
+        public RoutePlannerServiceException(string message) : base(message) { }
+    }
+}

@@ -1,0 +1,77 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace VELBELIX.Tests
+{
+    /// <summary>
+    /// Starts the stand-ins from stubs/ the way the README's start command does, and reaches the
+    /// program's private handlers as its own events would.
+    /// </summary>
+    internal static class StandIns
+    {
+        private static Process server;
+
+        public static string RepoRoot
+        {
+            get
+            {
+                var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
+                while (!Directory.Exists(Path.Combine(dir.FullName, "stubs"))) dir = dir.Parent;
+                return dir.FullName;
+            }
+        }
+
+        /// <summary>
+        /// The EldaVik stand-in on a free port, once per run; both base-URL overrides point at it.
+        /// </summary>
+        public static string Server()
+        {
+            if (server == null)
+            {
+                var psi = new ProcessStartInfo("python3", "\"" + Path.Combine(RepoRoot, "stubs", "eldavik-server", "server.py") + "\" --port 0")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true
+                };
+                server = Process.Start(psi);
+                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch (Exception) { } };
+                string line = server.StandardOutput.ReadLine();
+                string url = line.Substring(line.IndexOf("http://"));
+                Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
+                Environment.SetEnvironmentVariable("WXG_BASEURL_OVERRIDE", url.TrimEnd('/'));
+                server.OutputDataReceived += (s, e) => { };
+                server.BeginOutputReadLine();
+            }
+            return Environment.GetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE");
+        }
+
+        /// <summary>
+        /// Points the simulator stand-in at a copy of the given JSON offsets file text.
+        /// </summary>
+        public static string Simulator(string json)
+        {
+            string file = Path.Combine(Path.GetTempPath(), "fsuipc-" + Guid.NewGuid().ToString("N") + ".json");
+            File.WriteAllText(file, json);
+            Environment.SetEnvironmentVariable("FSUIPC_STANDIN_FILE", file);
+            return file;
+        }
+
+        /// <summary>
+        /// Calls a private method (an event handler, a timer tick) as the form's own events do.
+        /// </summary>
+        public static object Call(object target, string method, params object[] args)
+        {
+            return target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        public static T Field<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+    }
+}
