@@ -876,7 +876,7 @@ namespace VELBELIX
             payload.lat = Convert.ToDouble(blackbox.data.getLat());
             payload.lng = Convert.ToDouble(blackbox.data.getLng());
             payload.hdg_true = blackbox.data.getHeading().usingTrue().degrees();
-            payload.hdg_true = blackbox.data.getHeading().usingMagnetic().degrees();
+            payload.hdg_mag = blackbox.data.getHeading().usingMagnetic().degrees();
             payload.spd_tas = blackbox.data.getSpdTas();
             payload.wind_direction = blackbox.data.getWindDirection().usingTrue().degrees();
             payload.wind_speed = blackbox.data.getWindSpeed();
