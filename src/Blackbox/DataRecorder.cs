@@ -26,8 +26,10 @@ namespace VELBELIX.Blackbox
         {
             try
             {
-                if (!FSUIPCConnection.IsOpen)
+                if (!connected)
                 {
+                    // Closing first drops a link this recorder no longer trusts (or another left open).
+                    FSUIPCConnection.Close();
                     FSUIPCConnection.Open();
                 }
 

@@ -74,19 +74,19 @@ namespace VELBELIX.Blackbox
         /// </summary>
         public double getVsi() { return Math.Round(vsi.Value / 256.0 * 60 / 0.3048); }
         public double getGforce() { return Math.Round(gforce.Value / 625.0, 2); }
-        public double getBank() { return Math.Round(bank.Value * 360 / TWO_POW_32, 1); }
-        public double getPitch() { return Math.Round(pitch.Value * 360 / TWO_POW_32, 1); }
+        public double getBank() { return Math.Round(bank.Value * 360.0 / TWO_POW_32, 1); }
+        public double getPitch() { return Math.Round(pitch.Value * 360.0 / TWO_POW_32, 1); }
         public double getWindSpeed() { return windSpeed.Value; }
-        public Heading getWindDirection() { return new Heading(windDirection.Value * 360 / 65536.0, variation()); }
-        public Heading getHeading() { return new Heading(heading.Value * 360 / TWO_POW_32, variation()); }
+        public Heading getWindDirection() { return new Heading(windDirection.Value * 360.0 / 65536.0, variation()); }
+        public Heading getHeading() { return new Heading(heading.Value * 360.0 / TWO_POW_32, variation()); }
         public Altitude getAltAgl() { return new Altitude(altitude.Value / TWO_POW_32 - groundAltitude.Value / 256.0); }
         public Altitude getAltAsl() { return new Altitude(altitude.Value / TWO_POW_32); }
         public Weight getOew() { return new Weight(oew.Value / 256.0); }
         public Weight getZfw() { return new Weight(zfw.Value / 256.0); }
         public Weight getFuel() { return new Weight(fuel.Value); }
 
-        public string getLat() { return Math.Round(lat.Value * 90 / (10001750.0 * TWO_POW_32), 6).ToString(CultureInfo.InvariantCulture); }
-        public string getLng() { return Math.Round(lng.Value * 360 / (TWO_POW_32 * TWO_POW_32), 6).ToString(CultureInfo.InvariantCulture); }
+        public string getLat() { return Math.Round(lat.Value * 90.0 / (10001750.0 * TWO_POW_32), 6).ToString(CultureInfo.InvariantCulture); }
+        public string getLng() { return Math.Round(lng.Value * 360.0 / (TWO_POW_32 * TWO_POW_32), 6).ToString(CultureInfo.InvariantCulture); }
 
         public string getSimVersion()
         {
@@ -118,7 +118,7 @@ namespace VELBELIX.Blackbox
         public bool getIsInMenus() { return inMenus.Value != 0; }
         public bool getIsCrashed() { return crashed.Value != 0; }
 
-        private double variation() { return magVar.Value * 360 / 65536.0; }
+        private double variation() { return magVar.Value * 360.0 / 65536.0; }
 
         /// <summary>
         /// BCD without the leading 1: 0x1870 is 118.70. Zero (never read) stays 0.

@@ -65,8 +65,6 @@ namespace FSUIPC
         private static readonly Dictionary<string, object> written = new Dictionary<string, object>();
         private static string file;
 
-        public static bool IsOpen => file != null;
-
         public static void Open()
         {
             if (file != null) throw new FSUIPCException("The connection to FSUIPC is already open.");
