@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using Newtonsoft.Json.Linq;
 using VELBELIX.entities;
 using VELBELIX.Properties;
@@ -28,7 +29,7 @@ namespace VELBELIX.Tests
         }
 
         /// <summary>
-        /// What the stand-in received since the given count of requests.
+        /// Every request the stand-in has received, oldest first.
         /// </summary>
         private static JArray received(string baseUrl)
         {
@@ -36,6 +37,54 @@ namespace VELBELIX.Tests
             {
                 return JArray.Parse(web.DownloadString(baseUrl + "_stand-in/requests"));
             }
+        }
+
+        /// <summary>
+        /// The aircraft as the simulator stand-in holds it: parked at EGLL, with the given offsets changed.
+        /// </summary>
+        private static void simulator(params object[] offsets)
+        {
+            JObject sim = JObject.Parse(File.ReadAllText(Path.Combine(StandIns.RepoRoot, "stubs", "FSUIPC", "parked.json")));
+            for (int i = 0; i < offsets.Length; i += 2)
+            {
+                sim[(string)offsets[i]] = JToken.FromObject(offsets[i + 1]);
+            }
+            string file = Environment.GetEnvironmentVariable("FSUIPC_STANDIN_FILE");
+            if (file == null)
+            {
+                StandIns.Simulator(sim.ToString());
+            }
+            else
+            {
+                File.WriteAllText(file, sim.ToString());
+            }
+        }
+
+        /// <summary>
+        /// A new simulator file, so no earlier test's aircraft is read.
+        /// </summary>
+        private static void startSimulator(params object[] offsets)
+        {
+            Environment.SetEnvironmentVariable("FSUIPC_STANDIN_FILE", null);
+            simulator(offsets);
+        }
+
+        // Climbing through 1,600 ft at 160 kts; rolling out at 130 kts after a touchdown at -150 fpm and 1.2 g.
+        private static readonly object[] airborne = { "0x0366", 0, "0x0570", 500L << 32, "0x02B4", 82 << 16, "0x02B8", 160 * 128, "0x02BC", 160 * 128, "0x02C8", 2560, "0x0BC8", 0 };
+        private static readonly object[] touchdown = { "0x02B4", 67 << 16, "0x02B8", 130 * 128, "0x02BC", 130 * 128, "0x02C8", -195, "0x11BA", 750, "0x0BC8", 0 };
+
+        private static object[] with(object[] state, params object[] more)
+        {
+            return state.Concat(more).ToArray();
+        }
+
+        /// <summary>
+        /// One second of the main loop, taken after the 30 seconds the loop waits between takeoff and landing.
+        /// </summary>
+        private static void tick(MainForm form)
+        {
+            typeof(MainForm).GetField("captured_at", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(form, 0L);
+            StandIns.Call(form, "mainLoop_Tick", form, EventArgs.Empty);
         }
 
         private static WebServices webServices()
@@ -80,6 +129,92 @@ namespace VELBELIX.Tests
             finally
             {
                 Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", baseUrl);
+                Settings.Default.Reload();
+            }
+        }
+
+        [Fact]
+        public void AFlightThroughTheLoopReportsItsDepartureAndArrival()
+        {
+            string baseUrl = StandIns.Server();
+            linkPilot(baseUrl, "ada@example.com");
+            Settings.Default.sim_no_upload_touchgo = false;
+            startSimulator();
+            int before = received(baseUrl).Count;
+            try
+            {
+                using (var form = new MainForm(new string[0]))
+                {
+                    form.Show();
+                    tick(form);
+                    string guid = form.flight_guid.ToString();
+                    simulator("0x02B4", 5 << 16, "0x0BC8", 0);
+                    tick(form);
+                    simulator(airborne);
+                    tick(form);
+                    simulator(touchdown);
+                    tick(form);
+
+                    var reports = received(baseUrl).Skip(before).Where(r => ((string)r["path"]).StartsWith("/api/v3/rx/")).ToList();
+                    Assert.Equal(new[] { "/api/v3/rx/gps", "/api/v3/rx/departure", "/api/v3/rx/arrival" }, reports.Select(r => (string)r["path"]).Distinct().ToArray());
+                    Assert.All(reports, r => Assert.Equal(guid, (string)r["body"]["guid"]));
+                    Assert.Equal(4021, form.pilotStatus.pilot_id);
+                    Assert.Equal("EGLL", form.pilotStatus.near_icao);
+
+                    JToken departure = reports.Single(r => (string)r["path"] == "/api/v3/rx/departure")["body"];
+                    Assert.Equal(270.0, (double)departure["hdg"]["true"], 0);
+                    Assert.Equal(269.0, (double)departure["hdg"]["mag"], 0);
+                    JToken arrival = reports.Single(r => (string)r["path"] == "/api/v3/rx/arrival")["body"];
+                    Assert.Equal(-150, (int)arrival["fpm"]);
+                    Assert.Equal("1.20", (string)arrival["g"]);
+                }
+            }
+            finally
+            {
+                Settings.Default.Reload();
+            }
+        }
+
+        [Fact]
+        public void ATouchAndGoHoldsTheArrivalUntilTheAircraftStops()
+        {
+            string baseUrl = StandIns.Server();
+            linkPilot(baseUrl, "ada@example.com");
+            Settings.Default.sim_no_upload_touchgo = true;
+            startSimulator(airborne);
+            int before = received(baseUrl).Count;
+            Func<int> arrivals = () => received(baseUrl).Skip(before).Count(r => (string)r["path"] == "/api/v3/rx/arrival");
+            try
+            {
+                using (var form = new MainForm(new string[0]))
+                {
+                    form.Show();
+                    tick(form);
+                    string guid = form.flight_guid.ToString();
+                    simulator(touchdown);
+                    tick(form);
+                    simulator(airborne);
+                    tick(form);
+                    StandIns.Call(form, "delayedLandingLoop_Tick", form, EventArgs.Empty);
+                    Assert.Equal(0, arrivals());
+
+                    // The last touchdown is the one reported; stopped on the ground the flight is kept.
+                    simulator(with(touchdown, "0x02C8", -156));
+                    tick(form);
+                    simulator("0x02C8", -156);
+                    tick(form);
+                    Assert.Equal(0, arrivals());
+                    Assert.Equal(guid, form.flight_guid.ToString());
+
+                    StandIns.Call(form, "delayedLandingLoop_Tick", form, EventArgs.Empty);
+                    JToken arrival = received(baseUrl).Skip(before).Single(r => (string)r["path"] == "/api/v3/rx/arrival")["body"];
+                    Assert.Equal(guid, (string)arrival["guid"]);
+                    Assert.Equal(-120, (int)arrival["fpm"]);
+                }
+            }
+            finally
+            {
+                Settings.Default.Reload();
             }
         }
 
