@@ -1244,7 +1244,7 @@ namespace VELBELIX
                 }
             }
 
-            if (Common.BASE_URL != "https://fshub.io/")
+            if (Common.BASE_URL != Common.PROD_BASE_URL)
             {
                 lblBaseUrlOverride.Text = "[API]: " + Common.BASE_URL;
                 lblBaseUrlOverride.Visible = true;
