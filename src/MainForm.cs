@@ -2197,7 +2197,7 @@ namespace VELBELIX
 
             string logPath = Path.Combine(localAppData, "debug");
 
-            Process.Start("notepad.exe", Path.Combine(logPath + "\\debug.log"));
+            Process.Start("notepad.exe", Path.Combine(logPath, "debug.log"));
         }
 
         /// <summary>
