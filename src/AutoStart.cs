@@ -19,12 +19,12 @@ namespace VELBELIX
             {
                 bool untick = false;
                 Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                if (key.GetValue(AutoStart.APP_NAME) != null)
+                if (key != null && key.GetValue(AutoStart.APP_NAME) != null)
                 {
                     untick = true;
                     key.DeleteValue(AutoStart.APP_NAME, false);
                 }
-                key.Close();
+                key?.Close();
 
                 if (untick)
                 {
@@ -44,12 +44,17 @@ namespace VELBELIX
             //Autostart via a shortcut in the startup folder
             IWshRuntimeLibrary.WshShell wshShell = new IWshRuntimeLibrary.WshShell();
             string startupFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.Startup);
+            if (startupFolderPath == "")
+            {
+                // Mono has no Startup folder: the per-user autostart folder takes its place.
+                startupFolderPath = Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "autostart")).FullName;
+            }
 
             if (autostart == true)
             {
-                if (!System.IO.File.Exists(startupFolderPath + "\\" + Application.ProductName + ".lnk"))
+                if (!System.IO.File.Exists(Path.Combine(startupFolderPath, Application.ProductName + ".lnk")))
                 {
-                    IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)wshShell.CreateShortcut(startupFolderPath + "\\" + Application.ProductName + ".lnk");
+                    IWshRuntimeLibrary.IWshShortcut shortcut = (IWshRuntimeLibrary.IWshShortcut)wshShell.CreateShortcut(Path.Combine(startupFolderPath, Application.ProductName + ".lnk"));
                     shortcut.TargetPath = Application.ExecutablePath;
                     shortcut.WorkingDirectory = Application.StartupPath;
                     shortcut.Description = "Launch VELBELIX Client";
@@ -58,9 +63,9 @@ namespace VELBELIX
             }
             else
             {
-                if (System.IO.File.Exists(startupFolderPath + "\\" + Application.ProductName + ".lnk"))
+                if (System.IO.File.Exists(Path.Combine(startupFolderPath, Application.ProductName + ".lnk")))
                 {
-                    System.IO.File.Delete(startupFolderPath + "\\" + Application.ProductName + ".lnk");
+                    System.IO.File.Delete(Path.Combine(startupFolderPath, Application.ProductName + ".lnk"));
                 }
             }
         }

@@ -1,5 +1,6 @@
 // Stand-in for the Windows Script Host Object Model (COM, IWshRuntimeLibrary): only the shortcut
-// members AutoStart calls.
+// members AutoStart calls. Save writes the shortcut as a small ini-like text file (no Windows
+// shell link format here) holding the target, working directory and description.
 namespace IWshRuntimeLibrary
 {
     public interface IWshShortcut
@@ -12,6 +13,31 @@ namespace IWshRuntimeLibrary
 
     public class WshShell
     {
-        public object CreateShortcut(string pathLink) { throw new System.NotImplementedException(); }
+        /// <summary>
+        /// Like the real one, nothing is written until Save is called.
+        /// </summary>
+        public object CreateShortcut(string pathLink)
+        {
+            return new WshShortcut(pathLink);
+        }
+    }
+
+    internal class WshShortcut : IWshShortcut
+    {
+        private string fullName;
+
+        public WshShortcut(string fullName)
+        {
+            this.fullName = fullName;
+        }
+
+        public string TargetPath { get; set; }
+        public string WorkingDirectory { get; set; }
+        public string Description { get; set; }
+
+        public void Save()
+        {
+            System.IO.File.WriteAllText(fullName, "[Shortcut]\nTargetPath=" + TargetPath + "\nWorkingDirectory=" + WorkingDirectory + "\nDescription=" + Description + "\n");
+        }
     }
 }
