@@ -19,12 +19,12 @@ namespace VELBELIX
             {
                 bool untick = false;
                 Microsoft.Win32.RegistryKey key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey("SOFTWARE\\Microsoft\\Windows\\CurrentVersion\\Run", true);
-                if (key != null && key.GetValue(AutoStart.APP_NAME) != null)
+                if (key.GetValue(AutoStart.APP_NAME) != null)
                 {
                     untick = true;
                     key.DeleteValue(AutoStart.APP_NAME, false);
                 }
-                key?.Close();
+                key.Close();
 
                 if (untick)
                 {
