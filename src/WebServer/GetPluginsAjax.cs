@@ -11,7 +11,7 @@ namespace VELBELIX.WebServer
     {
         public async Task<bool> HandleAsync(IHttpContext context)
         {
-            string pluginsPath = "ws\\plugins";
+            string pluginsPath = Path.Combine(Common.BASE_VELBELIX_INSTALL_PATH, "ws", "plugins");
             var dirs = Directory.GetDirectories(pluginsPath);
             JArray pluginArray = new JArray();
             foreach (var dir in dirs)

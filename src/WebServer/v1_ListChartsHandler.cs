@@ -14,7 +14,7 @@ namespace VELBELIX.WebServer
             JArray cArray = new JArray();
             foreach(string fp in files)
             {
-                string fn = fp.Replace(Common.CHARTS_CACHE_PATH + "\\", "");
+                string fn = Path.GetFileName(fp);
                 string[] spl = fn.Split('-');
                 if(spl.Length < 3)
                 {
