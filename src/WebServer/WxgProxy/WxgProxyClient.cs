@@ -35,7 +35,13 @@ namespace VELBELIX.Webserver.WxgProxy
             using (var response = await request.GetResponseAsync())
             using (var reader = new StreamReader(response.GetResponseStream()))
             {
-                return (T)JToken.Parse(await reader.ReadToEndAsync());
+                var token = JToken.Parse(await reader.ReadToEndAsync());
+                // The GPS handlers ask for an array from the address the proximity handlers read as one object.
+                if (typeof(T) == typeof(JArray) && token is JObject)
+                {
+                    token = new JArray(token);
+                }
+                return (T)token;
             }
         }
     }
