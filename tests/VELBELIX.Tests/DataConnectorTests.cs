@@ -69,6 +69,12 @@ namespace VELBELIX.Tests
                 Assert.Equal(HttpStatusCode.OK, get("/sdk/assets/js/velbelix-plugins.js").Item1);
                 Assert.Equal("No active airline is set!", (string)JObject.Parse(get("/v1/airline").Item2)["message"]);
 
+                // Choosing another airline restarts the server with it.
+                form.activeAirline = new AirlineEntity { name = "Test Air", abbr = "TST" };
+                StandIns.Call(form, "stopApiServices");
+                StandIns.Call(form, "startApiServices");
+                Assert.Equal("TST", (string)JObject.Parse(get("/v1/airline").Item2)["abbr"]);
+
                 StandIns.Call(form, "stopApiServices");
                 System.Threading.Thread.Sleep(500);
                 var client = new TcpClient();
@@ -79,7 +85,7 @@ namespace VELBELIX.Tests
         [Fact]
         public void ServesSimulatorPilotAirlineAndAircraftData()
         {
-            start(new AirlineEntity { name = "Test Air", abbr = "TST" }, new PilotStatus { pilot_name = "Jo Pilot", near_icao = "EGLL" });
+            start(null, new PilotStatus { pilot_name = "Jo Pilot", near_icao = "EGLL" });
             var sim = JObject.Parse(get("/v1/sim").Item2);
             Assert.False((bool)sim["connected"]);
             Assert.NotNull(sim["lat"]);
@@ -87,7 +93,6 @@ namespace VELBELIX.Tests
             var pilot = JObject.Parse(get("/v1/pilot").Item2);
             Assert.Equal("Jo Pilot", (string)pilot["pilot_name"]);
             Assert.Equal("EGLL", (string)pilot["near_icao"]);
-            Assert.Equal("TST", (string)JObject.Parse(get("/v1/airline").Item2)["abbr"]);
             Assert.False((bool)JObject.Parse(get("/v1/aircraft").Item2)["error"]);
         }
 
