@@ -32,12 +32,13 @@ namespace VELBELIX.Tests
             server?.Stop();
         }
 
-        private void start(AirlineEntity airline = null, PilotStatus pilot = null)
+        private DataRecorder start(AirlineEntity airline = null, PilotStatus pilot = null)
         {
             var logger = new DebugLogger(Path.Combine(Path.GetTempPath(), "velbelix-dc-log"));
             var recorder = new DataRecorder();
             server = new Server(recorder, logger, new AircraftManager.AircraftManager(recorder, logger), airline, pilot ?? new PilotStatus());
             server.Start();
+            return recorder;
         }
 
         private static (HttpStatusCode, string) get(string path)
@@ -85,11 +86,13 @@ namespace VELBELIX.Tests
         [Fact]
         public void ServesSimulatorPilotAirlineAndAircraftData()
         {
-            start(null, new PilotStatus { pilot_name = "Jo Pilot", near_icao = "EGLL" });
+            StandIns.Simulator(File.ReadAllText(Path.Combine(StandIns.RepoRoot, "stubs", "FSUIPC", "parked.json")));
+            start(null, new PilotStatus { pilot_name = "Jo Pilot", near_icao = "EGLL" }).read();
             var sim = JObject.Parse(get("/v1/sim").Item2);
-            Assert.False((bool)sim["connected"]);
-            Assert.NotNull(sim["lat"]);
-            Assert.NotNull(JObject.Parse(get("/v1/sim/lite").Item2)["heading_true"]);
+            Assert.True((bool)sim["connected"]);
+            Assert.Equal(51.4775, (double)sim["lat"], 3);
+            Assert.True((bool)sim["on_ground"]);
+            Assert.Equal(270, (double)JObject.Parse(get("/v1/sim/lite").Item2)["heading_true"], 0);
             var pilot = JObject.Parse(get("/v1/pilot").Item2);
             Assert.Equal("Jo Pilot", (string)pilot["pilot_name"]);
             Assert.Equal("EGLL", (string)pilot["near_icao"]);
