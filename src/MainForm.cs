@@ -1946,7 +1946,7 @@ namespace VELBELIX
                 else
                 {
                     this.logger.Line("E", "No airline icon configured by the VA owner for the selected airline [" + airline.abbr + "], using the default VELBELIX icon file instead, you can try \"syncing\" your list of airline again incase it was uploaded recently!");
-                    pcbAirlineLogo.Image = new System.Drawing.Bitmap("default-va-logo.png");
+                    pcbAirlineLogo.Image = new System.Drawing.Bitmap(Path.Combine(Common.BASE_VELBELIX_INSTALL_PATH, "default-va-logo.png"));
                 }
             }
             catch (ArgumentException)
