@@ -1748,7 +1748,7 @@ namespace VELBELIX
                     else{
                         this.logger.Line("E",
                                         "The selected airline did not exist in the airline cache or does not have configured airline branding, if you think you should see custom sytlying for this VA please sync your airlines again and try again! " +
-                                        exc.InnerException.Message);
+                                        exc.Message);
 
                         Settings.Default.airline_active = "";
                         Settings.Default.airline_token = "";
