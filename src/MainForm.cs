@@ -2458,7 +2458,7 @@ namespace VELBELIX
         {
             foreach (Form frm in Application.OpenForms)
             {
-                if (frm is ChartSyncerForm)
+                if (frm is VELBELIX.JoinFs.PreferencesForm)
                 {
                     if (frm.WindowState == FormWindowState.Minimized)
                     {
