@@ -876,7 +876,7 @@ namespace VELBELIX
             payload.lat = Convert.ToDouble(blackbox.data.getLat());
             payload.lng = Convert.ToDouble(blackbox.data.getLng());
             payload.hdg_true = blackbox.data.getHeading().usingTrue().degrees();
-            payload.hdg_true = blackbox.data.getHeading().usingMagnetic().degrees();
+            payload.hdg_mag = blackbox.data.getHeading().usingMagnetic().degrees();
             payload.spd_tas = blackbox.data.getSpdTas();
             payload.wind_direction = blackbox.data.getWindDirection().usingTrue().degrees();
             payload.wind_speed = blackbox.data.getWindSpeed();
@@ -1244,7 +1244,7 @@ namespace VELBELIX
                 }
             }
 
-            if (Common.BASE_URL != "https://fshub.io/")
+            if (Common.BASE_URL != Common.PROD_BASE_URL)
             {
                 lblBaseUrlOverride.Text = "[API]: " + Common.BASE_URL;
                 lblBaseUrlOverride.Visible = true;
@@ -2197,7 +2197,7 @@ namespace VELBELIX
 
             string logPath = Path.Combine(localAppData, "debug");
 
-            Process.Start("notepad.exe", Path.Combine(logPath + "\\debug.log"));
+            Process.Start("notepad.exe", Path.Combine(logPath, "debug.log"));
         }
 
         /// <summary>
