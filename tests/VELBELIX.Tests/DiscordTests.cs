@@ -2,8 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using Newtonsoft.Json.Linq;
-using VELBELIX.DiscordRichPresence;
+using VELBELIX.Properties;
 using Xunit;
 
 namespace VELBELIX.Tests
@@ -22,12 +23,30 @@ namespace VELBELIX.Tests
             {
                 if (line != null && line.StartsWith(prefix)) return line.Substring(prefix.Length);
             }
-            throw new Exception("the Discord stand-in never logged " + prefix);
+            return null;
+        }
+
+        /// <summary>
+        /// The first simulator tick starts a flight; the position the gps loop sends then gets the
+        /// server's 201 status, which goes to Discord.
+        /// </summary>
+        private void fly(MainForm form)
+        {
+            StandIns.Call(form, "mainLoop_Tick", form, EventArgs.Empty);
+            StandIns.Call(form, "gpsLoop_Tick", form, EventArgs.Empty);
         }
 
         [Fact]
-        public void PresenceFromSendPositionReachesDiscordAndIsClearedOnClose()
+        public void ThePilotStatusFromAPositionReachesDiscordUnlessDisabledAndClosingTheSimulatorClearsIt()
         {
+            string baseUrl = StandIns.Server();
+            using (var web = new WebClient())
+            {
+                web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                Settings.Default.live_token = (string)JObject.Parse(web.UploadString(baseUrl + "auth/sso/link", "{\"email\": \"ada@example.com\", \"password\": \"secret\"}"))["token"];
+            }
+            Settings.Default.live_enabled = true;
+
             string dir = Path.Combine(Path.GetTempPath(), "discord-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("XDG_RUNTIME_DIR", dir);
@@ -42,28 +61,43 @@ namespace VELBELIX.Tests
                 discord.BeginOutputReadLine();
                 try
                 {
-                    WaitFor("listening on ");
-                    var client = new DiscordRPCClient();
-                    client.Init("1234567890");
-                    Assert.True(client.isStarted());
+                    Assert.NotNull(WaitFor("listening on "));
 
-                    // The arguments sendPosition passes: the server's two status lines, then its own.
-                    client.UpdateStatus("EGLL - KJFK", "Cruising at FL350", "FsHub", "fshub_logo_1", null, null, 1700000000UL);
+                    Settings.Default.drpc_disabled = true;
+                    string sim = StandIns.Simulator(File.ReadAllText(Path.Combine(StandIns.RepoRoot, "stubs", "FSUIPC", "parked.json")));
+                    using (var form = new MainForm(new string[0]))
+                    {
+                        fly(form);
+                        Assert.Null(StandIns.Field<object>(form, "discordRPClient"));
+                    }
 
-                    JObject presence = JObject.Parse(WaitFor("presence: "));
-                    Assert.Equal("EGLL - KJFK", (string)presence["details"]);
-                    Assert.Equal("Cruising at FL350", (string)presence["state"]);
-                    Assert.Equal("fshub_logo_1", (string)presence["assets"]["large_image"]);
-                    Assert.Equal("FsHub", (string)presence["assets"]["large_text"]);
-                    Assert.Equal(1700000000000L, (long)presence["timestamps"]["start"]);
+                    Settings.Default.drpc_disabled = false;
+                    sim = StandIns.Simulator(File.ReadAllText(sim));
+                    using (var form = new MainForm(new string[0]))
+                    {
+                        long started = DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+                        fly(form);
 
-                    client.CloseConnectionAndDispose();
-                    WaitFor("closed");
-                    Assert.False(client.isStarted());
+                        // Clients left running by earlier tests' windows may reach the stand-in too:
+                        // this flight's presence is the one that starts now.
+                        JToken presence;
+                        do presence = JToken.Parse(WaitFor("presence: "));
+                        while (presence.Type != JTokenType.Object || (long)presence["timestamps"]["start"] / 1000 < started);
+                        Assert.Equal("Ada Lindqvist near EGLL (1 km)", (string)presence["details"]);
+                        Assert.Equal(form.pilotStatus.status_line2, (string)presence["state"] ?? "");
+                        Assert.Equal("fshub_logo_1", (string)presence["assets"]["large_image"]);
+                        Assert.Equal("FsHub", (string)presence["assets"]["large_text"]);
+
+                        File.Delete(sim);
+                        StandIns.Call(form, "mainLoop_Tick", form, EventArgs.Empty);
+                        Assert.NotNull(WaitFor("closed"));
+                        Assert.Null(StandIns.Field<object>(form, "discordRPClient"));
+                    }
                 }
                 finally
                 {
                     discord.Kill();
+                    Settings.Default.Reload();
                 }
             }
         }
