@@ -44,8 +44,7 @@ namespace VELBELIX.Tests
                 string url = line.Substring(line.IndexOf("http://"));
                 Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
                 Environment.SetEnvironmentVariable("WXG_BASEURL_OVERRIDE", url.TrimEnd('/'));
-                server.OutputDataReceived += (s, e) => { };
-                server.BeginOutputReadLine();
+                new System.Threading.Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
             }
             return Environment.GetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE");
         }
