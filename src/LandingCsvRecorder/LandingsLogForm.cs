@@ -35,11 +35,16 @@ namespace VELBELIX.LandingCsvRecorder
             var rows = CsvWriter.readRows();
             foreach (string column in rows[0])
             {
-                list.Columns.Add(column, 85);
+                list.Columns.Add(column);
             }
             for (int i = rows.Count - 1; i > 0; i--)
             {
                 list.Items.Add(new ListViewItem(rows[i]));
+            }
+            list.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
+            foreach (ColumnHeader column in list.Columns)
+            {
+                column.Width = System.Math.Max(column.Width, TextRenderer.MeasureText(column.Text, list.Font).Width + 16);
             }
             this.logger.Line("A", "Landing logs window lists " + (rows.Count - 1) + " landings from [" + CsvWriter.FilePath + "].");
         }
