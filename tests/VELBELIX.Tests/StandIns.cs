@@ -39,7 +39,8 @@ namespace VELBELIX.Tests
                     RedirectStandardOutput = true
                 };
                 server = Process.Start(psi);
-                AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { server.Kill(); } catch (Exception) { } };
+                // The test runner unloads its AppDomain rather than ending the process.
+                AppDomain.CurrentDomain.DomainUnload += (s, e) => { try { server.Kill(); } catch (Exception) { } };
                 string line = server.StandardOutput.ReadLine();
                 string url = line.Substring(line.IndexOf("http://"));
                 Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
