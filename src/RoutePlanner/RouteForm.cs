@@ -92,7 +92,7 @@ namespace VELBELIX.RoutePlanner
             this.webServices = new WebServices(logger, simulator);
 
             Text = "Route Planner";
-            ClientSize = new Size(760, 700);
+            ClientSize = new Size(760, 720);
             FormBorderStyle = FormBorderStyle.FixedSingle;
             MaximizeBox = false;
 
@@ -130,13 +130,13 @@ namespace VELBELIX.RoutePlanner
             btnSetPlan.Click += btnSetPlan_Click;
             gbxBuilder.Controls.AddRange(new Control[] { cbxCompanyRoutes, btnSimBrief, btnSetPlan });
 
-            lblStatus = new Label() { Location = new Point(10, 636), Size = new Size(740, 34) };
+            lblStatus = new Label() { Location = new Point(10, 636), Size = new Size(740, 50) };
             Controls.AddRange(new Control[] { gbxCurrent, gbxBuilder, lblStatus });
             int x = 10;
             foreach (string[] link in new[] { new[] { "What is this?", Common.LINK_PLANNER_WHAT_IS_THIS }, new[] { "How do I use this?", Common.LINK_PLANNER_HOW_DO_I_USE_THIS },
                 new[] { "Why track times?", Common.LINK_PLANNER_WHY_TRACK_TIMES }, new[] { "Open the online route planner", Common.ROUTE_PLANNER_URL } })
             {
-                LinkLabel lnk = new LinkLabel() { Text = link[0], Tag = link[1], Location = new Point(x, 674), AutoSize = true };
+                LinkLabel lnk = new LinkLabel() { Text = link[0], Tag = link[1], Location = new Point(x, 692), AutoSize = true };
                 lnk.LinkClicked += (s, e) => Process.Start((string)((LinkLabel)s).Tag);
                 Controls.Add(lnk);
                 x += 170;
