@@ -256,8 +256,7 @@ namespace VELBELIX.RoutePlanner
 
         private void btnReset_Click(object sender, EventArgs e)
         {
-            if (webServices.getResetFlight())
-                lblStatus.Text = "The flight plan could not be reset.";
+            lblStatus.Text = webServices.getResetFlight() ? "The flight plan could not be reset." : "Flight plan reset.";
             showPlan(webServices.syncRouteWithEldaVik());
         }
     }
