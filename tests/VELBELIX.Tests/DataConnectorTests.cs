@@ -120,6 +120,7 @@ namespace VELBELIX.Tests
         public void ListsAndOpensChartsInsideTheChartsFolderOnly()
         {
             start();
+            if (Directory.Exists(Common.CHARTS_CACHE_PATH)) Directory.Delete(Common.CHARTS_CACHE_PATH, true);
             Directory.CreateDirectory(Common.CHARTS_CACHE_PATH);
             File.WriteAllText(Path.Combine(Common.CHARTS_CACHE_PATH, "EGLL-1-ILS.pdf"), "%PDF chart");
             File.WriteAllText(Path.Combine(Common.CHARTS_CACHE_PATH, "..", "secret.pdf"), "outside");
