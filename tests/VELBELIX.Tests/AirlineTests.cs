@@ -58,6 +58,7 @@ namespace VELBELIX.Tests
             Settings.Default.airline_active = "";
             Settings.Default.airline_token = null;
             Settings.Default.va_enabled = false;
+            Settings.Default.Save(); // the tests that Reload() would bring the choice back
         }
     }
 }

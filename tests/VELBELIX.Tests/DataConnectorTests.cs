@@ -61,6 +61,7 @@ namespace VELBELIX.Tests
         public void MainFormStartsTheDataConnectorAndStopClosesThePort()
         {
             Environment.SetEnvironmentVariable("FSUIPC_STANDIN_FILE", null);
+            Settings.Default.airline_active = "";
             using (var form = new MainForm(new string[0]))
             {
                 StandIns.Call(form, "startApiServices");
