@@ -17,7 +17,7 @@ namespace VELBELIX
             // Callers write Windows paths ("sfx\\misc\\init.wav").
             file = file.Replace('\\', Path.DirectorySeparatorChar);
 
-            string path = isDefault ? Path.Combine(Common.BASE_VELBELIX_INSTALL_PATH, file) : Path.Combine(Common.AIRCRAFT_SFX_BASE_PATH, aircraftLabel, file);
+            string path = isDefault ? Path.Combine(Common.BASE_VELBELIX_INSTALL_PATH, file) : Path.Combine(AircraftManager.AircraftManager.folderFor(aircraftLabel), file);
 
             if (player != null)
             {

@@ -46,12 +46,12 @@ namespace VELBELIX.JoinFs
             }
         }
 
+        /// <summary>
+        /// ForceQuit closes JoinFS only when it is running.
+        /// </summary>
         public void CheckAndDisconnect()
         {
-            if (CheckIsRunningByProcessFilePath(Settings.Default.jfs_exe_path))
-            {
-                ForceQuit();
-            }
+            ForceQuit();
         }
 
         public void ForceQuit()
