@@ -1,10 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Windows.Forms;
-using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using VELBELIX.Airlines;
 using VELBELIX.Properties;
 using Xunit;
@@ -13,25 +10,10 @@ namespace VELBELIX.Tests
 {
     public class AirlineTests
     {
-        /// <summary>
-        /// Links the stand-in's pilot and stores the token as the Preferences link does.
-        /// </summary>
-        internal static void LinkPilot()
-        {
-            string url = StandIns.Server();
-            using (var web = new WebClient())
-            {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                string body = JsonConvert.SerializeObject(new { email = "ada@example.com", password = "secret", guid = Settings.Default.guid.ToString() });
-                Settings.Default.live_token = (string)JObject.Parse(web.UploadString(url + "auth/sso/link", body))["token"];
-            }
-            Settings.Default.live_enabled = true;
-        }
-
         [Fact]
         public void SyncListsTheAirlinesAndTheChoiceBrandsTheWindowAfterARestart()
         {
-            LinkPilot();
+            StandIns.LinkPilot();
             Settings.Default.va_enabled = true;
             Settings.Default.airline_active = "";
             Environment.SetEnvironmentVariable("FSUIPC_STANDIN_FILE", null);

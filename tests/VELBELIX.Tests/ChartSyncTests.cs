@@ -25,7 +25,7 @@ namespace VELBELIX.Tests
         [Fact]
         public void SyncDownloadsTheMissingChartsUnderTheHandlersNamesAndSkipsThoseOnDisk()
         {
-            AirlineTests.LinkPilot();
+            StandIns.LinkPilot();
             if (Directory.Exists(Common.CHARTS_CACHE_PATH)) Directory.Delete(Common.CHARTS_CACHE_PATH, true);
 
             using (var form = new ChartSyncerForm(new DebugLogger(Path.GetTempPath())))

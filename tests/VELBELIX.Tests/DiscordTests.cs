@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
 using Newtonsoft.Json.Linq;
 using VELBELIX.Properties;
 using Xunit;
@@ -39,13 +38,7 @@ namespace VELBELIX.Tests
         [Fact]
         public void ThePilotStatusFromAPositionReachesDiscordUnlessDisabledAndClosingTheSimulatorClearsIt()
         {
-            string baseUrl = StandIns.Server();
-            using (var web = new WebClient())
-            {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                Settings.Default.live_token = (string)JObject.Parse(web.UploadString(baseUrl + "auth/sso/link", "{\"email\": \"ada@example.com\", \"password\": \"secret\"}"))["token"];
-            }
-            Settings.Default.live_enabled = true;
+            StandIns.LinkPilot();
 
             string dir = Path.Combine(Path.GetTempPath(), "discord-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);

@@ -14,17 +14,11 @@ namespace VELBELIX.Tests
     public class FlightReportTests
     {
         /// <summary>
-        /// Signs in at the stand-in and makes its token the pilot's, as the sign-in form does.
+        /// The stand-in's pilot, flying with no airline.
         /// </summary>
-        private static void linkPilot(string baseUrl, string email)
+        private static void linkPilot()
         {
-            using (var web = new WebClient())
-            {
-                web.Headers[HttpRequestHeader.ContentType] = "application/json";
-                string reply = web.UploadString(baseUrl + "auth/sso/link", "{\"email\": \"" + email + "\", \"password\": \"secret\"}");
-                Settings.Default.live_token = (string)JObject.Parse(reply)["token"];
-            }
-            Settings.Default.live_enabled = true;
+            StandIns.LinkPilot();
             Settings.Default.airline_token = null;
         }
 
@@ -96,7 +90,7 @@ namespace VELBELIX.Tests
         public void FirstPositionOfAFlightBringsThePilotStatusLaterOnesKeepIt()
         {
             string baseUrl = StandIns.Server();
-            linkPilot(baseUrl, "ada@example.com");
+            linkPilot();
             WebServices ws = webServices();
             var position = new GpsData { guid = Guid.NewGuid().ToString(), lat = 51.47, lng = -0.45 };
 
@@ -137,7 +131,7 @@ namespace VELBELIX.Tests
         public void AFlightThroughTheLoopReportsItsDepartureAndArrival()
         {
             string baseUrl = StandIns.Server();
-            linkPilot(baseUrl, "ada@example.com");
+            linkPilot();
             Settings.Default.sim_no_upload_touchgo = false;
             startSimulator();
             int before = received(baseUrl).Count;
@@ -179,7 +173,7 @@ namespace VELBELIX.Tests
         public void ATouchAndGoHoldsTheArrivalUntilTheAircraftStops()
         {
             string baseUrl = StandIns.Server();
-            linkPilot(baseUrl, "ada@example.com");
+            linkPilot();
             Settings.Default.sim_no_upload_touchgo = true;
             startSimulator(airborne);
             int before = received(baseUrl).Count;

@@ -1,8 +1,6 @@
 using System;
 using System.IO;
-using System.Net;
 using System.Windows.Forms;
-using Newtonsoft.Json.Linq;
 using VELBELIX.Properties;
 using VELBELIX.RoutePlanner;
 using VELBELIX.SimulatorVersonDetect;
@@ -19,17 +17,11 @@ namespace VELBELIX.Tests
         /// </summary>
         private static void pilot(string email, string airlineToken = "")
         {
-            string url = StandIns.Server();
-            string token = "";
+            StandIns.Server();
             if (email != null)
-            {
-                using (var client = new WebClient())
-                {
-                    client.Headers[HttpRequestHeader.ContentType] = "application/json";
-                    token = (string)JObject.Parse(client.UploadString(url + "auth/sso/link", "{\"email\": \"" + email + "\", \"password\": \"x\"}"))["token"];
-                }
-            }
-            Settings.Default.live_token = token;
+                StandIns.LinkPilot(email);
+            else
+                Settings.Default.live_token = "";
             Settings.Default.airline_token = airlineToken;
         }
 

@@ -1,7 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Reflection;
+using Newtonsoft.Json.Linq;
+using VELBELIX.Properties;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -48,6 +51,19 @@ namespace VELBELIX.Tests
                 new System.Threading.Thread(() => server.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
             }
             return Environment.GetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE");
+        }
+
+        /// <summary>
+        /// Links the pilot with this e-mail at the server stand-in and keeps the token, as the Preferences link does.
+        /// </summary>
+        public static void LinkPilot(string email = "ada@example.com")
+        {
+            using (var web = new WebClient())
+            {
+                web.Headers[HttpRequestHeader.ContentType] = "application/json";
+                Settings.Default.live_token = (string)JObject.Parse(web.UploadString(Server() + "auth/sso/link", "{\"email\": \"" + email + "\", \"password\": \"secret\"}"))["token"];
+            }
+            Settings.Default.live_enabled = true;
         }
 
         /// <summary>
