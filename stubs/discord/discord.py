@@ -18,6 +18,13 @@ import sys
 import threading
 
 HANDSHAKE, FRAME, CLOSE, PING, PONG = 0, 1, 2, 3, 4
+printing = threading.Lock()
+
+
+def say(line):
+    """Prints one whole line: connections served at once would otherwise interleave theirs."""
+    with printing:
+        print(line, flush=True)
 
 
 def socket_dir():
@@ -49,16 +56,16 @@ def serve(conn):
         while True:
             header = read_exact(conn, 8)
             if header is None:
-                print("closed", flush=True)
+                say("closed")
                 return
             op, length = struct.unpack("<ii", header)
             body = read_exact(conn, length) if length else b""
             if body is None:
-                print("closed", flush=True)
+                say("closed")
                 return
             msg = json.loads(body.decode("utf-8")) if body else {}
             if op == HANDSHAKE:
-                print("handshake: client_id=%s" % msg.get("client_id"), flush=True)
+                say("handshake: client_id=%s" % msg.get("client_id"))
                 send(conn, FRAME, {"cmd": "DISPATCH", "evt": "READY", "nonce": None, "data": {
                     "v": msg.get("v", 1),
                     "config": {"cdn_host": "127.0.0.1", "api_endpoint": "//127.0.0.1/api", "environment": "standin"},
@@ -66,13 +73,13 @@ def serve(conn):
             elif op == FRAME:
                 args = msg.get("args") or {}
                 if msg.get("cmd") == "SET_ACTIVITY":
-                    print("presence: " + json.dumps(args.get("activity")), flush=True)
+                    say("presence: " + json.dumps(args.get("activity")))
                 send(conn, FRAME, {"cmd": msg.get("cmd"), "evt": None, "nonce": msg.get("nonce"),
                                    "data": args.get("activity") if msg.get("cmd") == "SET_ACTIVITY" else args})
             elif op == PING:
                 send(conn, PONG, msg)
             elif op == CLOSE:
-                print("closed", flush=True)
+                say("closed")
                 return
 
 
