@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Windows.Forms;
 using Xunit;
 
@@ -15,7 +16,11 @@ namespace VELBELIX.Tests
                 form.Show();
                 StandIns.Call(form, "mainLoop_Tick", form, EventArgs.Empty);
                 Assert.Equal("VELBELIX Client", form.Text);
-                Assert.Equal("Disconnected!", StandIns.Field<StatusStrip>(form, "statusStrip1").Items[0].Text);
+                var status = (ToolStripStatusLabel)StandIns.Field<StatusStrip>(form, "statusStrip1").Items[0];
+                Assert.Equal("Disconnected!", status.Text);
+                Assert.Equal(Color.Red, status.ForeColor);
+                Assert.True(status.IsLink);
+                Assert.Equal("Click to get help!", status.ToolTipText);
             }
         }
     }
