@@ -1156,10 +1156,7 @@ namespace VELBELIX
             liveTrafficToolStripMenuItem.Enabled = false;
             fsHubWorldJoinFSToolStripMenuItem.Enabled = false;
 
-            if (Settings.Default.live_enabled == false)
-            {
-                liveTrafficToolStripMenuItem.Available = false;
-            }
+            liveTrafficToolStripMenuItem.Available = Settings.Default.live_enabled;
 
             // Main window size
             this.Size = new Size(this.Width, 195);

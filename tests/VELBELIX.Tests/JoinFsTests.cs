@@ -52,6 +52,32 @@ namespace VELBELIX.Tests
         }
 
         [Fact]
+        public void LiveTrafficShowsOnceLinkedInPreferencesWithoutARestart()
+        {
+            StandIns.Server();
+            Settings.Default.live_enabled = false;
+            using (var form = new MainForm(new string[0]))
+            {
+                var liveTraffic = StandIns.Field<ToolStripMenuItem>(form, "liveTrafficToolStripMenuItem");
+                Assert.False(liveTraffic.Available);
+
+                var prefs = StandIns.OpenPreferences(form);
+                StandIns.Field<TextBox>(prefs, "txtEmail").Text = "ada@example.com";
+                StandIns.Field<TextBox>(prefs, "txtPassword").Text = "secret";
+                StandIns.Call(prefs, "link");
+                StandIns.SavePreferences(prefs);
+                Assert.True(liveTraffic.Available);
+                StandIns.Call(form, "CheckForJoinFSStatus", form, EventArgs.Empty);
+                Assert.True(StandIns.Field<ToolStripMenuItem>(form, "connectToolStripMenuItem").Enabled);
+
+                prefs = StandIns.OpenPreferences(form);
+                StandIns.Call(prefs, "unlink");
+                StandIns.SavePreferences(prefs);
+                Assert.False(liveTraffic.Available);
+            }
+        }
+
+        [Fact]
         public void PreferencesOpenOnlyOnce()
         {
             using (var form = new MainForm(new string[0]))

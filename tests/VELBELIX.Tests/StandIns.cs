@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using Newtonsoft.Json.Linq;
@@ -64,6 +65,21 @@ namespace VELBELIX.Tests
                 Settings.Default.live_token = (string)JObject.Parse(web.UploadString(Server() + "auth/sso/link", "{\"email\": \"" + email + "\", \"password\": \"secret\"}"))["token"];
             }
             Settings.Default.live_enabled = true;
+        }
+
+        /// <summary>
+        /// Opens Edit > Preferences from the main window; Save is then save() and Close(), as its button does.
+        /// </summary>
+        public static PreferencesForm OpenPreferences(MainForm form)
+        {
+            Call(form, "preferencesToolStripMenuItem_Click", form, EventArgs.Empty);
+            return System.Windows.Forms.Application.OpenForms.OfType<PreferencesForm>().Single();
+        }
+
+        public static void SavePreferences(PreferencesForm prefs)
+        {
+            Assert.Null(Call(prefs, "save"));
+            prefs.Close();
         }
 
         /// <summary>
