@@ -73,6 +73,9 @@ namespace VELBELIX
             addSwitch("va_enabled", "Show the virtual airline box");
             addSwitch("dsiable_achievements_menu_item", "Hide the achievements menu item");
 
+            addHeading("Data Connector");
+            addSwitch("api_services_enabled", "Enable the Data Connector (local web API)");
+
             addHeading("Flights");
             addSwitch("disable_logging_short", "Ignore short flights (under 15 minutes)");
             addSwitch("sim_no_upload_touchgo", "Hold touch-and-go landing reports");

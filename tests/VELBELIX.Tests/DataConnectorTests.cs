@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
@@ -18,12 +20,13 @@ namespace VELBELIX.Tests
     {
         private static readonly HttpClient http = new HttpClient();
         private Server server;
+        private readonly int freePort;
 
         public DataConnectorTests()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
-            Settings.Default.ws_http_port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            freePort = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
         }
 
@@ -36,6 +39,7 @@ namespace VELBELIX.Tests
         {
             var logger = new DebugLogger(Path.Combine(Path.GetTempPath(), "velbelix-dc-log"));
             var recorder = new DataRecorder();
+            Settings.Default.ws_http_port = freePort;
             server = new Server(recorder, logger, new AircraftManager.AircraftManager(recorder, logger), airline, pilot ?? new PilotStatus());
             server.Start();
             return recorder;
@@ -58,13 +62,29 @@ namespace VELBELIX.Tests
         }
 
         [Fact]
-        public void MainFormStartsTheDataConnectorAndStopClosesThePort()
+        public void PreferencesSwitchShowsServicesWhoseStartServesUntilStop()
         {
             Environment.SetEnvironmentVariable("FSUIPC_STANDIN_FILE", null);
             Settings.Default.airline_active = "";
+            Settings.Default.api_services_enabled = false;
+            StandIns.LinkPilot();
             using (var form = new MainForm(new string[0]))
             {
-                StandIns.Call(form, "startApiServices");
+                var services = StandIns.Field<ToolStripMenuItem>(form, "servicesToolStripMenuItem");
+                Assert.False(services.Available);
+                var prefs = StandIns.OpenPreferences(form);
+                StandIns.Field<Dictionary<string, CheckBox>>(prefs, "switches")["api_services_enabled"].Checked = true;
+                StandIns.SavePreferences(prefs);
+                Assert.True(services.Available);
+
+                StandIns.Call(form, "preferencesToolStripMenuItem2_Click", form, EventArgs.Empty);
+                var dcPrefs = Application.OpenForms.OfType<WebServer.WebServerPreferencesForm>().Single();
+                StandIns.Field<NumericUpDown>(dcPrefs, "numPort").Value = freePort;
+                StandIns.Call(dcPrefs, "btnSave_Click", dcPrefs, EventArgs.Empty);
+                Assert.Equal(freePort, Settings.Default.ws_http_port);
+
+                StandIns.Call(form, "startToolStripMenuItem_Click", form, EventArgs.Empty);
+                Assert.False((bool)JObject.Parse(get("/v1/sim").Item2)["connected"]);
                 var (status, page) = get("/plugins/");
                 Assert.Equal(HttpStatusCode.OK, status);
                 Assert.Contains("/sdk/assets/js/velbelix-plugins.js", page);
@@ -81,6 +101,11 @@ namespace VELBELIX.Tests
                 System.Threading.Thread.Sleep(500);
                 var client = new TcpClient();
                 Assert.ThrowsAny<SocketException>(() => client.Connect(IPAddress.Loopback, Settings.Default.ws_http_port));
+
+                prefs = StandIns.OpenPreferences(form);
+                StandIns.Field<Dictionary<string, CheckBox>>(prefs, "switches")["api_services_enabled"].Checked = false;
+                StandIns.SavePreferences(prefs);
+                Assert.False(services.Available);
             }
         }
 
