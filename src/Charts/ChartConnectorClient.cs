@@ -65,8 +65,7 @@ namespace VELBELIX.Charts
 
         /// <summary>
         /// Streams the response into destination, overwriting any existing file. Network failures
-        /// throw, but IOException while writing is swallowed, so true does not prove a complete
-        /// file.
+        /// throw; an IOException while writing (disk full, file locked) returns false.
         /// </summary>
         public static bool DownloadFile(Uri uri, String destination)
         {
@@ -107,7 +106,7 @@ namespace VELBELIX.Charts
                 }
                 catch (IOException)
                 {
-
+                    return false;
                 }
             }
 

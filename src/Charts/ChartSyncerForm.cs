@@ -104,9 +104,18 @@ namespace VELBELIX.Charts
                         var uri = new Uri((string)charts[i]["file"]);
                         try
                         {
-                            await Task.Run(() => ChartConnectorClient.DownloadFile(uri, path));
-                            item.SubItems[2].Text = "Downloaded";
-                            fetched++;
+                            if (await Task.Run(() => ChartConnectorClient.DownloadFile(uri, path)))
+                            {
+                                item.SubItems[2].Text = "Downloaded";
+                                fetched++;
+                            }
+                            else
+                            {
+                                // A chart cut short while writing is not kept, so the next sync fetches it again.
+                                File.Delete(path);
+                                item.SubItems[2].Text = "Failed";
+                                failed++;
+                            }
                         }
                         catch (AggregateException ex)
                         {

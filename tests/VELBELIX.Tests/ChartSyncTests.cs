@@ -43,6 +43,13 @@ namespace VELBELIX.Tests
         }
 
         [Fact]
+        public void AChartThatCannotBeWrittenIsNotDownloaded()
+        {
+            // /dev/full: every write fails as on a full disk.
+            Assert.False(ChartConnectorClient.DownloadFile(new Uri(StandIns.Server() + "files/charts/EGLL-1.pdf"), "/dev/full"));
+        }
+
+        [Fact]
         public void AnUnreachableServiceIsShownAndSyncStaysUsable()
         {
             string url = StandIns.Server();
