@@ -135,18 +135,15 @@ namespace VELBELIX
                         logger.Line("E", "SimBrief alias (username) not set in the user's EldaVik profile settings, set username (alias) at https://eldavik.example/settings/profile");
                         throw new RoutePlannerServiceException("Before you can use the SimBrief Fetch (API) feature you must set your SimBrief alias (username) in your EldaVik User Profile.\r\rPlease configure your SimBrief alias (username) at eldavik.example and then try again!");
                     }
-                    // Any other HTTP status becomes a generic RoutePlannerServiceException, so the
-                    // caller only has to catch that one type.
-                    if (errorCode != 200)
-                    {
-                        logger.Line("E", "Unknown error occured trying to access the SimBrief Direct flight plan endpoint.");
-                        throw new RoutePlannerServiceException("Sorry but an unknown error occurred, please check your internet connection and try again.\r\rIf this problem persists, contact the EldaVik team for support!");
-                    }
                 }
+                // Any other HTTP status, a timeout or an unreachable host becomes a generic
+                // RoutePlannerServiceException, so the caller only has to catch that one type.
+                logger.Line("E", "Unknown error occured trying to access the SimBrief Direct flight plan endpoint.");
+                throw new RoutePlannerServiceException("Sorry but an unknown error occurred, please check your internet connection and try again.\r\rIf this problem persists, contact the EldaVik team for support!");
             }
 
-            // The body is handed straight to the deserializer. All error statuses above end in a
-            // throw before this point.
+            // The body is handed straight to the deserializer. Every failure above ends in a throw
+            // before this point.
             FlightPlanCandidateEntity fpCandidate = FlightPlanCandidateEntity.Deserialize(sbResult.ToString());
             return fpCandidate;
         }

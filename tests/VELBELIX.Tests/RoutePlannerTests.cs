@@ -77,6 +77,26 @@ namespace VELBELIX.Tests
         }
 
         [Fact]
+        public void SimBriefImportWithTheServiceUnreachableSaysSo()
+        {
+            pilot("ada@example.com");
+            string url = StandIns.Server();
+            Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", "http://127.0.0.1:9/");
+            try
+            {
+                using (var form = open())
+                {
+                    StandIns.Call(form, "btnSimBrief_Click", form, EventArgs.Empty);
+                    Assert.Contains("check your internet connection", StandIns.Field<Label>(form, "lblStatus").Text);
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
+            }
+        }
+
+        [Fact]
         public void CompanyRoutesOfTheActiveAirlineFillTheBuilder()
         {
             pilot("ada@example.com", "vlx-7f3a91c2");
