@@ -36,6 +36,11 @@ namespace VELBELIX.Tests
                 Assert.Equal("VLX", form.activeAirline.abbr);
                 Assert.Equal(600, form.Width);
                 Assert.NotNull(StandIns.Field<PictureBox>(form, "pcbAirlineLogo").Image);
+
+                // An airline no longer in the cache is not kept as the choice.
+                StandIns.Field<AirlineEntityListCache>(form, "airlineCache").Write("[]");
+                StandIns.Field<ComboBox>(form, "cbxPilotOrg").SelectedIndex = 2;
+                Assert.Equal("", Settings.Default.airline_active);
             }
             Settings.Default.airline_active = "";
             Settings.Default.airline_token = null;
