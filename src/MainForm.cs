@@ -1932,6 +1932,9 @@ namespace VELBELIX
 
             try
             {
+                // The earlier airline's logo is released, so its cache file is not held open.
+                pcbAirlineLogo.Image?.Dispose();
+                pcbAirlineLogo.Image = null;
                 pcbAirlineLogo.Show();
 
                 if (airline.iconUrl != string.Empty)
@@ -2224,7 +2227,14 @@ namespace VELBELIX
                 
                     foreach (FileInfo fi in myDir.GetFiles())
                     {
-                         fi.Delete();
+                        try
+                        {
+                            fi.Delete();
+                        }
+                        catch (System.IO.IOException exp)
+                        {
+                            this.logger.Line("E", "Skipped the cache file " + fi.Name + ", it could not be deleted: " + exp.Message);
+                        }
                     }
                     foreach (DirectoryInfo di in myDir.GetDirectories())
                     {

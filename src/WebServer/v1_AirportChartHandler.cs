@@ -38,7 +38,7 @@ namespace VELBELIX.WebServer
                 ResponseUtility.SetStatus(context.Response, HttpStatusCode.BadRequest);
                 return true;
             }
-            using (var fs = File.Open(filePath, FileMode.Open))
+            using (var fs = File.Open(filePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
                 context.Response.SetNonCacheable();
                 await context.Response.WriteAllAsync(fs);

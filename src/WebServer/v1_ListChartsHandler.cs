@@ -24,7 +24,7 @@ namespace VELBELIX.WebServer
                 j.Add("icao", spl[0]);
                 j.Add("name", spl[2]);
                 j.Add("file", fn);
-                j.Add("link", "/v1/c/open?file="+fn);
+                j.Add("link", "/v1/c/open?file="+System.Uri.EscapeDataString(fn));
                 cArray.Add(j);
             }
             context.Response.AddHeader("Access-Control-Allow-Origin", "*");
