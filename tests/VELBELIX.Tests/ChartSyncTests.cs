@@ -52,9 +52,7 @@ namespace VELBELIX.Tests
         [Fact]
         public void AnUnreachableServiceIsShownAndSyncStaysUsable()
         {
-            string url = StandIns.Server();
-            Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", "http://127.0.0.1:9/");
-            try
+            StandIns.WithServiceUnreachable(() =>
             {
                 using (var form = new ChartSyncerForm(new DebugLogger(Path.GetTempPath())))
                 {
@@ -62,11 +60,7 @@ namespace VELBELIX.Tests
                     Assert.StartsWith("Could not retrieve your chart list", sync(form));
                     Assert.True(StandIns.Field<Button>(form, "btnSync").Enabled);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
-            }
+            });
         }
     }
 }

@@ -80,20 +80,14 @@ namespace VELBELIX.Tests
         public void SimBriefImportWithTheServiceUnreachableSaysSo()
         {
             pilot("ada@example.com");
-            string url = StandIns.Server();
-            Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", "http://127.0.0.1:9/");
-            try
+            StandIns.WithServiceUnreachable(() =>
             {
                 using (var form = open())
                 {
                     StandIns.Call(form, "btnSimBrief_Click", form, EventArgs.Empty);
                     Assert.Contains("check your internet connection", StandIns.Field<Label>(form, "lblStatus").Text);
                 }
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
-            }
+            });
         }
 
         [Fact]

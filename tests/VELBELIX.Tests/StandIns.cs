@@ -55,6 +55,23 @@ namespace VELBELIX.Tests
         }
 
         /// <summary>
+        /// Runs body with the EldaVik web API pointed at a closed port, then points it back at the server stand-in.
+        /// </summary>
+        public static void WithServiceUnreachable(Action body)
+        {
+            string url = Server();
+            Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", "http://127.0.0.1:9/");
+            try
+            {
+                body();
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", url);
+            }
+        }
+
+        /// <summary>
         /// Links the pilot with this e-mail at the server stand-in and keeps the token, as the Preferences link does.
         /// </summary>
         public static void LinkPilot(string email = "ada@example.com")
