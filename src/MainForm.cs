@@ -198,7 +198,7 @@ namespace VELBELIX
             this.captured_at = time();
 
             this.logger.Line("A", "********** VELBELIX CLIENT APP LAUNCHED **********");
-            this.logger.Line("A", "VELBELIX Build Version: " + "5.8.0");
+            this.logger.Line("A", "VELBELIX Build Version: " + Common.VERSION);
             this.logger.Line("A", "OS Version: " + os.VersionString);
             this.logger.Line("A", "Waiting for FUSIPC connection...");
 
@@ -353,7 +353,7 @@ namespace VELBELIX
                     if ((discordRPClient == null || !discordRPClient.isStarted()) && Settings.Default.live_enabled && !Settings.Default.drpc_disabled)
                     {
                         discordRPClient = new DiscordRPCClient();
-                        discordRPClient.Init("YOUR_DISCORD_APP_ID");
+                        discordRPClient.Init(Common.DISCORD_APP_ID);
                     }
                     else
                     {
@@ -707,7 +707,7 @@ namespace VELBELIX
             payload.time = Convert.ToInt32(this.time_flight.ElapsedMilliseconds / 1000);
             payload.fuel = blackbox.data.getFuel().toKgs();
             payload.zfw = blackbox.data.getZfw().toKgs();
-            payload.cliver = "5.8.0";
+            payload.cliver = Common.VERSION;
             payload.simver = blackbox.data.getSimVersion();
             payload.isf = Settings.Default.disable_logging_short;
             payload.jfsn = getJfsnString();
@@ -1025,7 +1025,7 @@ namespace VELBELIX
                 try
                 {
                     // Check for latest version
-                    UpdateVersionInfo update = ws.checkLatestUpdates("5.8.0");
+                    UpdateVersionInfo update = ws.checkLatestUpdates(Common.VERSION);
 
                     if (!update.alertOfImportantUpdate && importantOnly)
                     {
@@ -1094,7 +1094,7 @@ namespace VELBELIX
             if (Settings.Default.live_enabled && !Settings.Default.drpc_disabled)
             {
                 discordRPClient = new DiscordRPCClient();
-                discordRPClient.Init("YOUR_DISCORD_APP_ID");
+                discordRPClient.Init(Common.DISCORD_APP_ID);
             }
 
             if (tmp_guid != MainForm.BLANK_GUID)
@@ -1206,7 +1206,7 @@ namespace VELBELIX
                 Dictionary<string, string> airlines = airlineWriter.ReadFromDisk();
 
                 cbxPilotOrg.Items.Clear();
-                cbxPilotOrg.Items.Add(new AirlineComboBoxItem(null, "None (Personal Flight)"));
+                cbxPilotOrg.Items.Add(new AirlineComboBoxItem(null, Common.NO_VA_MENU_NAME));
 
                 foreach (KeyValuePair<string, string> kvp in airlines)
                 {
@@ -1332,7 +1332,7 @@ namespace VELBELIX
             try
             {
                 // Check for latest version
-                UpdateVersionInfo update = ws.checkLatestUpdates("5.8.0");
+                UpdateVersionInfo update = ws.checkLatestUpdates(Common.VERSION);
 
                 if (update.updateAvailable == false)
                 {
@@ -1590,28 +1590,28 @@ namespace VELBELIX
 
         private void aboutToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            AboutForm frm = new AboutForm("5.8.0");
+            AboutForm frm = new AboutForm(Common.VERSION);
             frm.Show();
         }
 
         private void liveLandingsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(Common.BASE_URL + "radar");
+            Process.Start(Common.BASE_URL + Common.LIVE_URI);
         }
 
         private void gPSTrackerToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(Common.BASE_URL + "gps");
+            Process.Start(Common.BASE_URL + Common.GPS_URI);
         }
 
         private void myProfileToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(Common.BASE_URL + "profile");
+            Process.Start(Common.BASE_URL + Common.PROFILE_URI);
         }
 
         private void flightLogToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(VELBELIX.Common.BASE_URL + "logbook");
+            Process.Start(VELBELIX.Common.BASE_URL + Common.LOGBOOK_URI);
         }
 
         /// <summary>
@@ -1652,7 +1652,7 @@ namespace VELBELIX
 
                 // Reset and populate combo box items
                 cbxPilotOrg.Items.Clear();
-                cbxPilotOrg.Items.Add(new AirlineComboBoxItem(null, "None (Personal Flight)"));
+                cbxPilotOrg.Items.Add(new AirlineComboBoxItem(null, Common.NO_VA_MENU_NAME));
 
                 // AirlineCache will populate the combo items
                 AirlineCache airlineWriter = new AirlineCache();
@@ -2441,7 +2441,7 @@ namespace VELBELIX
 
         private void myAchievementsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(VELBELIX.Common.BASE_URL + "achievements");
+            Process.Start(VELBELIX.Common.BASE_URL + Common.ACHIEVEMENTS_URI);
         }
 
         private void liveTrafficToolStripMenuItem_Click(object sender, EventArgs e)

@@ -28,7 +28,7 @@ namespace VELBELIX.Charts
             // in the app.
             ServicePointManager.SecurityProtocol =
                            SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-            string url = Common.BASE_URL + "api/v3/fbg/charts";
+            string url = Common.BASE_URL + Common.CHART_LIST_API_URI;
             JArray charts = new JArray();
 
             // Seconds; Timeout takes milliseconds, so 30 gives 30000.
@@ -37,7 +37,7 @@ namespace VELBELIX.Charts
             request.Timeout = timeout * 1000;
             request.Method = "GET";
             request.Headers["X-Client-Guid"] = Settings.Default.guid.ToString();
-            request.Headers["X-Client-Version"] = "5.8.0";
+            request.Headers["X-Client-Version"] = Common.VERSION;
             request.Headers["X-Pilot-Token"] = Settings.Default.live_token.ToString();
             request.ContentType = "application/json; charset=utf-8";
             request.Accept = "application/json";

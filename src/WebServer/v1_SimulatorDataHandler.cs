@@ -12,7 +12,6 @@ namespace VELBELIX.WebServer
         public async Task<bool> HandleAsync(IHttpContext context)
         {
             FDRData d = Server.data.data;
-            var VersionNumber = "5.8.0";
             context.Response.AddHeader("Access-Control-Allow-Origin", "*");
             context.Response.SetNonCacheable();
             context.Response.AddHeader("Cache-Control", "no-store");
@@ -26,7 +25,7 @@ namespace VELBELIX.WebServer
                 connected = Server.data.connected,
                 aircraft_name = d.getAircraftName(),
                 aircraft_type = d.getAircraftType(),
-                simdata_version = VersionNumber,
+                simdata_version = Common.VERSION,
                 tas = d.getSpdTas(),
                 ias = d.getSpdIas(),
                 gs = d.getSpdGs(),

@@ -15,7 +15,7 @@ namespace VELBELIX.WebServer
             await context.Response.WriteAllJsonAsync(JsonConvert.SerializeObject(new
             {
                 connected = Server.data.connected,
-                simdata_version = "5.8.0",
+                simdata_version = Common.VERSION,
                 tas = d.getSpdTas(),
                 ias = d.getSpdIas(),
                 gs = d.getSpdGs(),
