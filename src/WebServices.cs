@@ -54,25 +54,20 @@ namespace VELBELIX
         /// </summary>
         public FlightPlanEntity syncRouteWithEldaVik()
         {
-            int timeout = API_TIMEOUT;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/fpx/current");
             // API_TIMEOUT is in seconds: 30 * 1000 gives a 30000 ms request timeout.
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = "GET";
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = Properties.Settings.Default.live_token.ToString();
             httpRequest.ContentType = "application/json; charset=utf-8";
             httpRequest.Accept = "application/json";
 
-            string value = "";
             try
             {
                 using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
                 {
-                    value = streamReader.ReadToEnd().ToString();
-                    FlightPlanEntity fpEntity = new FlightPlanEntity(value);
-
-                    return fpEntity;
+                    return new FlightPlanEntity(streamReader.ReadToEnd());
                 }
 
             }
@@ -85,9 +80,8 @@ namespace VELBELIX
         }
         public FlightPlanCandidateEntity importSimBriefDirect()
         {
-            int timeout = API_TIMEOUT;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/fpx/import/simbrief");
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = "GET";
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = Properties.Settings.Default.live_token.ToString();
@@ -99,7 +93,7 @@ namespace VELBELIX
             {
                 using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
                 {
-                    sbResult = streamReader.ReadToEnd().ToString();
+                    sbResult = streamReader.ReadToEnd();
                 }
             }
             catch (WebException excep)
@@ -112,7 +106,7 @@ namespace VELBELIX
                     string responseContent = "";
                     using (StreamReader streamReader = new StreamReader(((HttpWebResponse)excep.Response).GetResponseStream()))
                     {
-                        responseContent = streamReader.ReadToEnd().ToString();
+                        responseContent = streamReader.ReadToEnd();
                     }
                     // A 400 whose body matches neither known text falls through to the generic
                     // error below.
@@ -144,17 +138,15 @@ namespace VELBELIX
 
             // The body is handed straight to the deserializer. Every failure above ends in a throw
             // before this point.
-            FlightPlanCandidateEntity fpCandidate = FlightPlanCandidateEntity.Deserialize(sbResult.ToString());
-            return fpCandidate;
+            return FlightPlanCandidateEntity.Deserialize(sbResult);
         }
         /// <summary>
         /// There is no catch here. Network and HTTP errors reach the caller as WebException.
         /// </summary>
         public AirlineRoutes syncAirlineRoutesFor(string airline_token)
         {
-            int timeout = API_TIMEOUT;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/fpx/import/coroute/get");
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = "POST";
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = Properties.Settings.Default.live_token.ToString();
@@ -170,12 +162,9 @@ namespace VELBELIX
                 streamWriter.Close();
             }
 
-            string value = "";
             using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
             {
-                value = streamReader.ReadToEnd().ToString();
-                AirlineRoutes airlineRoutes = new AirlineRoutes(value);
-                return airlineRoutes;
+                return new AirlineRoutes(streamReader.ReadToEnd());
             }
         }
         /// <summary>
@@ -184,9 +173,8 @@ namespace VELBELIX
         /// </summary>
         public FlightPlanEntity postFlightPlanBuilder(JObject entity)
         {
-            int timeout = API_TIMEOUT;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/fpx/set");
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = "POST";
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = Properties.Settings.Default.live_token.ToString();
@@ -201,19 +189,15 @@ namespace VELBELIX
                 streamWriter.Close();
             }
 
-            string value = "";
             using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
             {
-                value = streamReader.ReadToEnd().ToString();
-                FlightPlanEntity fpEntity = new FlightPlanEntity(value);
-                return fpEntity;
+                return new FlightPlanEntity(streamReader.ReadToEnd());
             }
         }
         public AirlineRouteImport getCompanyRoute(int planId)
         {
-            int timeout = API_TIMEOUT;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/fpx/import/coroute/load");
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = "POST";
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = Properties.Settings.Default.live_token.ToString();
@@ -229,12 +213,9 @@ namespace VELBELIX
                 streamWriter.Close();
             }
 
-            string value = "";
             using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
             {
-                value = streamReader.ReadToEnd().ToString();
-                AirlineRouteImport imp = new AirlineRouteImport(value);
-                return imp;
+                return new AirlineRouteImport(streamReader.ReadToEnd());
             }
         }
         /// <summary>
@@ -244,9 +225,8 @@ namespace VELBELIX
         /// </summary>
         public bool getResetFlight()
         {
-            int timeout = API_TIMEOUT;
             HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/fpx/reset");
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = "GET";
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = Properties.Settings.Default.live_token.ToString();
@@ -257,7 +237,7 @@ namespace VELBELIX
             {
                 using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
                 {
-                    JObject result = JObject.Parse(streamReader.ReadToEnd().ToString());
+                    JObject result = JObject.Parse(streamReader.ReadToEnd());
                     return (bool)result["error"];
                 }
             }
@@ -419,7 +399,7 @@ namespace VELBELIX
             using (WebResponse response = httpRequest.GetResponse())
             {
                 Stream stream = response.GetResponseStream();
-                if (stream is object)
+                if (stream != null)
                 {
                     StreamReader streamReader = new StreamReader(stream);
                     str = streamReader.ReadToEnd();
@@ -449,12 +429,9 @@ namespace VELBELIX
                 streamWriter.Close();
             }
 
-            string value = "";
             using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
             {
-                value = streamReader.ReadToEnd().ToString();
-                UpdateVersionInfo info = new UpdateVersionInfo(value);
-                return info;
+                return new UpdateVersionInfo(streamReader.ReadToEnd());
             }
         }
         public NewsUpdateInfo checkNewsUpdates()
@@ -469,24 +446,22 @@ namespace VELBELIX
 
             using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
             {
-                String news = streamReader.ReadToEnd().ToString();
-                NewsUpdateInfo newsInf = new NewsUpdateInfo(news);
-                return newsInf;
+                return new NewsUpdateInfo(streamReader.ReadToEnd());
             }
         }
-        private PilotStatus makeGpsRequest(string enpotint, string method, JObject data, int timeout, PilotStatus pilotStatus)
+        private PilotStatus makeGpsRequest(string endpoint, string method, JObject data, int timeout, PilotStatus pilotStatus)
         {
             // The URL is the base plus "api/v3/" plus the endpoint, so "rx/gps" becomes
             // "api/v3/rx/gps". Timeout is in seconds and postGps passes 5, giving a 5000 ms limit
             // so a slow server cannot hold up the next position report for long.
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/" + enpotint);
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/" + endpoint);
             // When live reporting is off, the placeholder token is sent instead of the pilot's
             // token. The server still gets the position, just not linked to the pilot.
             string token = "ANONYMOUS_PILOT_TOKEN";
             if (Properties.Settings.Default.live_enabled) {
                 token = Properties.Settings.Default.live_token;
             }
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = method;
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = token;
@@ -494,7 +469,7 @@ namespace VELBELIX
             httpRequest.Headers["X-V5-Feats"] = "true";
             // The airline header is added only when a token is set. A null setting sends no header
             // at all.
-            if (Properties.Settings.Default.airline_token is object)
+            if (Properties.Settings.Default.airline_token != null)
             {
                 httpRequest.Headers["X-Airline-Token"] = Properties.Settings.Default.airline_token;
             }
@@ -560,20 +535,20 @@ namespace VELBELIX
             // caller's object, so any earlier status is dropped.
             return new PilotStatus();
         }
-        private void makeRequest(string enpotint, string method, JObject data, int timeout)
+        private void makeRequest(string endpoint, string method, JObject data, int timeout)
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/" + enpotint);
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/" + endpoint);
             string token = "ANONYMOUS_PILOT_TOKEN";
             if (Properties.Settings.Default.live_enabled) {
                 token = Properties.Settings.Default.live_token;
             }
-            httpRequest.Timeout = timeout * 1000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = method;
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = token;
             httpRequest.ContentType = "text/json";
             httpRequest.Accept = "application/json";
-            if (Properties.Settings.Default.airline_token is object)
+            if (Properties.Settings.Default.airline_token != null)
             {
                 httpRequest.Headers["X-Airline-Token"] = Properties.Settings.Default.airline_token;
             }
@@ -582,7 +557,7 @@ namespace VELBELIX
             // here is not caught.
             if (logger.recordFlightDataEmits)
             {
-                this.flightRecorder.record(enpotint.Replace('/', '_'), data.ToString());
+                this.flightRecorder.record(endpoint.Replace('/', '_'), data.ToString());
             }
 
             try
@@ -599,7 +574,7 @@ namespace VELBELIX
                 {
                     // The response body is read and then discarded. Only failures matter, and a
                     // WebException is logged, not rethrown.
-                    String val = streamReader.ReadToEnd().ToString();
+                    streamReader.ReadToEnd();
                 }
 
             }
@@ -610,29 +585,29 @@ namespace VELBELIX
             }
         }
         /// <summary>
-        /// This overload uses a fixed 30000 ms timeout, the same as API_TIMEOUT of 30 seconds. It
-        /// is used for reset, takeoff and landing reports.
+        /// This overload uses the API_TIMEOUT of 30 seconds. It is used for reset, takeoff and
+        /// landing reports.
         /// </summary>
-        private void makeRequest(string enpotint, string method, JObject data)
+        private void makeRequest(string endpoint, string method, JObject data)
         {
-            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/" + enpotint);
+            HttpWebRequest httpRequest = (HttpWebRequest)WebRequest.Create(apiBaseUrl + "api/v3/" + endpoint);
             string token = "ANONYMOUS_PILOT_TOKEN";
             if (Properties.Settings.Default.live_enabled) {
                 token = Properties.Settings.Default.live_token;
             }
-            httpRequest.Timeout = 30000;
+            httpRequest.Timeout = API_TIMEOUT * 1000;
             httpRequest.Method = method;
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = token;
             httpRequest.ContentType = "text/json";
             httpRequest.Accept = "application/json";
-            if (Properties.Settings.Default.airline_token is object)
+            if (Properties.Settings.Default.airline_token != null)
             {
                 httpRequest.Headers["X-Airline-Token"] = Properties.Settings.Default.airline_token;
             }
             if (logger.recordFlightDataEmits)
             {
-                this.flightRecorder.record(enpotint.Replace('/', '_'), data.ToString());
+                this.flightRecorder.record(endpoint.Replace('/', '_'), data.ToString());
             }
 
             try
@@ -647,7 +622,7 @@ namespace VELBELIX
 
                 using (StreamReader streamReader = new StreamReader(((HttpWebResponse)httpRequest.GetResponse()).GetResponseStream()))
                 {
-                    String val = streamReader.ReadToEnd().ToString();
+                    streamReader.ReadToEnd();
                 }
 
             }
