@@ -35,11 +35,11 @@ namespace VELBELIX
 
         public Dictionary<string, string> ReadFromDisk()
         {
-            string _ = ""; 
+            string cache = "";
             try
             {
                 if (Properties.Settings.Default.airline_cache != null) {
-                    _ = Properties.Settings.Default.airline_cache.ToString();
+                    cache = Properties.Settings.Default.airline_cache;
                 }
             }
             catch (NullReferenceException) { } //not found, do nothing
@@ -47,7 +47,7 @@ namespace VELBELIX
             Dictionary<string, string> d = new Dictionary<string, string>();
             // Entries are "token:name" pairs separated by ';'. The empty piece after the last ';'
             // has no ':', so kv[1] throws and that piece is skipped.
-            foreach (string[] kv in _.Split(';').Select(s => s.Split(':')))
+            foreach (string[] kv in cache.Split(';').Select(s => s.Split(':')))
             {
                 try
                 {
@@ -65,7 +65,7 @@ namespace VELBELIX
             {
                 // Must produce the format that ReadFromDisk splits, with a trailing ';' after
                 // every pair.
-                str = str + kv.Key.ToString() + ":" + kv.Value.ToString() + ";";
+                str = str + kv.Key + ":" + kv.Value + ";";
             }
             Properties.Settings.Default.airline_cache = str;
             Properties.Settings.Default.Save();

@@ -47,10 +47,8 @@ namespace VELBELIX.WebServer
             string ac = null;
             string sx = null;
 
-            // The "sx" value goes into the sx variable and the "ac" value goes into ac. The flag
-            // names are crossed, but both must be true, so the check still holds.
-            var getAc = context.Request.QueryString.TryGetValue("sx", out sx);
-            var getSx = context.Request.QueryString.TryGetValue("ac", out ac);
+            var getSx = context.Request.QueryString.TryGetValue("sx", out sx);
+            var getAc = context.Request.QueryString.TryGetValue("ac", out ac);
 
             if (!getAc || !getSx)
             {
