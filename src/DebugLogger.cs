@@ -99,10 +99,9 @@ namespace VELBELIX
                     List<string> output = lines.Skip(toRemove).ToList();
 
                     System.IO.File.WriteAllLines(System.IO.Path.Combine(logfile, DEBUG_FILE_NAME), output);
-                    string str = DEBUG_FILE_NAME;
                     // The full untrimmed contents go to "debug-yyMMdd-HHmm.log". A second archive
                     // within the same minute overwrites the first.
-                    System.IO.File.WriteAllLines(System.IO.Path.Combine(logfile, str.Replace(".log", "")) + "-" + DateTime.Now.ToString("yyMMdd-HHmm") + ".log", file);
+                    System.IO.File.WriteAllLines(System.IO.Path.Combine(logfile, DEBUG_FILE_NAME.Replace(".log", "")) + "-" + DateTime.Now.ToString("yyMMdd-HHmm") + ".log", file);
                 }
             }
             catch(Exception err)

@@ -28,13 +28,10 @@ namespace VELBELIX.Charts
             // in the app.
             ServicePointManager.SecurityProtocol =
                            SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-            string url = Common.BASE_URL + Common.CHART_LIST_API_URI;
-            JArray charts = new JArray();
+            JArray charts;
 
-            // Seconds; Timeout takes milliseconds, so 30 gives 30000.
-            int timeout = 30;
-            var request = (HttpWebRequest)WebRequest.Create(url);
-            request.Timeout = timeout * 1000;
+            var request = (HttpWebRequest)WebRequest.Create(Common.BASE_URL + Common.CHART_LIST_API_URI);
+            request.Timeout = 30 * 1000;
             request.Method = "GET";
             request.Headers["X-Client-Guid"] = Settings.Default.guid.ToString();
             request.Headers["X-Client-Version"] = Common.VERSION;
@@ -69,9 +66,6 @@ namespace VELBELIX.Charts
         /// </summary>
         public static bool DownloadFile(Uri uri, String destination)
         {
-            var ext = Path.GetExtension(uri.GetLeftPart(UriPartial.Path));
-
-            var directory = Common.CHARTS_CACHE_PATH;
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
             request.Headers.Add("Cache-Control", "no-store");
             request.Headers.Add("Cache-Control", "no-cache");

@@ -27,7 +27,7 @@ namespace VELBELIX.RoutePlanner
                  // Invalid JSON leaves every field null instead of throwing.
                  b = JObject.Parse(json);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
                 return;
             }
@@ -83,7 +83,7 @@ namespace VELBELIX.RoutePlanner
             try
             {
                 b = JObject.Parse(json);
-            }catch(Exception ex)
+            }catch(Exception)
             {
                 return;
             }

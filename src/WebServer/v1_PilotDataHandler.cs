@@ -10,7 +10,6 @@ namespace VELBELIX.WebServer
     {
         public async Task<bool> HandleAsync(IHttpContext context)
         {
-            var ps = Server.pilotStatus;
             context.Response.AddHeader("Access-Control-Allow-Origin", "*");
             context.Response.SetNonCacheable();
             context.Response.AddHeader("Cache-Control", "no-store");
