@@ -256,7 +256,7 @@ namespace VELBELIX
         /// Read on every access. dto and dof are created only if this was true when the constructor
         /// ran.
         /// </summary>
-        private bool DEBUG_ENABLED => (Environment.GetEnvironmentVariable("TELNETRA_DEBUG_MODE") == "1") ? true : false;
+        private bool DEBUG_ENABLED => Environment.GetEnvironmentVariable("TELNETRA_DEBUG_MODE") == "1";
 
         /// <summary>
         /// Whole Unix seconds in UTC. Example: 1970-01-01 00:01:30 UTC gives 90.
@@ -342,9 +342,9 @@ namespace VELBELIX
                     }
                 }
 
-                // Reads as !was_connected. It runs once per connection: it re-detects the
-                // simulator and starts the presence client if it is allowed.
-                if (!was_connected == true)
+                // It runs once per connection: it re-detects the simulator and starts the presence
+                // client if it is allowed.
+                if (!was_connected)
                 {
                     simulator.detect();
 
@@ -575,10 +575,10 @@ namespace VELBELIX
                 dto.WeightOew = blackbox.data.getOew().toKgs().ToString();
                 dto.WeightZfw = blackbox.data.getZfw().toKgs().ToString();
                 dto.WeightFuel = blackbox.data.getFuel().toKgs().ToString();
-                dto.Lat = blackbox.data.getLat().ToString();
-                dto.Lng = blackbox.data.getLng().ToString();
+                dto.Lat = blackbox.data.getLat();
+                dto.Lng = blackbox.data.getLng();
 
-                dto.VersionFsuipc = blackbox.data.getSimVersion().ToString();
+                dto.VersionFsuipc = blackbox.data.getSimVersion();
                 dto.VersionSimulator = simulator.FlightSim;
                 dto.VersionConnection = simulator.ConnectionMethod;
 
@@ -817,12 +817,12 @@ namespace VELBELIX
                             aircraftManager.activeAircraft.AircraftCustomName,
                             aircraftManager.activeAircraft.AircraftTail,
                             payload.fpm.ToString(),
-                            payload.gforce.ToString(),
+                            payload.gforce,
                             rate,
                             payload.spd_tas.ToString(),
                             payload.pitch.ToString(),
                             payload.bank.ToString(),
-                            payload.name.ToString()
+                            payload.name
                     );
                 }
                 catch (System.IO.IOException ex)
@@ -944,7 +944,7 @@ namespace VELBELIX
                         {
                             dto.FsuipcConnected = true;
                         }
-                        this.logger.Line("A", "Now connected to FSUIPC! Simulator version: " + simulator.FlightSim + " (" + blackbox.data.getSimVersion().ToString() + ") via " + simulator.ConnectionMethod);
+                        this.logger.Line("A", "Now connected to FSUIPC! Simulator version: " + simulator.FlightSim + " (" + blackbox.data.getSimVersion() + ") via " + simulator.ConnectionMethod);
                         previously_connected = true;
                     }
                 }
@@ -982,7 +982,7 @@ namespace VELBELIX
             payload.com2 = blackbox.data.getFreqCom2().ToString();
             payload.nav1 = blackbox.data.getFreqNav1().ToString();
             payload.nav2 = blackbox.data.getFreqNav2().ToString();
-            payload.tran = blackbox.data.getXpnder().ToString();
+            payload.tran = blackbox.data.getXpnder();
             payload.is_ground = blackbox.data.getOnGround();            
             payload.is_parked = blackbox.data.getIsParkBrk(); 
             payload.gearup = blackbox.data.getIsGearUp();
@@ -997,9 +997,7 @@ namespace VELBELIX
             {
                 // Unix seconds of the last flight start, takeoff or landing, used as the presence
                 // elapsed-time base.
-                UInt64 dtpval = Convert.ToUInt64(discordTimestampValue);
-
-                discordRPClient.UpdateStatus(pilotStatus.status_line1, pilotStatus.status_line2, "FsHub", "fshub_logo_1", null, null, dtpval);
+                discordRPClient.UpdateStatus(pilotStatus.status_line1, pilotStatus.status_line2, "FsHub", "fshub_logo_1", null, null, Convert.ToUInt64(discordTimestampValue));
             }
         }
 

@@ -43,7 +43,7 @@ namespace VELBELIX.WebServer
                 freq_com2 = d.getFreqCom2().ToString(),
                 freq_nav1 = d.getFreqNav1().ToString(),
                 freq_nav2 = d.getFreqNav2().ToString(),
-                transponder = d.getXpnder().ToString(),
+                transponder = d.getXpnder(),
                 oew_kgs = d.getOew().toKgs(),
                 oew_lbs = d.getOew().toLbs(),
                 zfw_kgs = d.getZfw().toKgs(),
