@@ -61,7 +61,7 @@ namespace VELBELIX
                 description = txtDescription.Text,
                 debug = "Simulator: " + simulator.FlightSim + "\r\nConnection: " + simulator.ConnectionMethod + "\r\n\r\n" + logger.ReadCurrentLogFile()
             };
-            this.logger.Line("A", "Sending an issue report.");
+            this.logger.Line(DebugLogger.TYPE_APP, "Sending an issue report.");
             new WebServices(logger, simulator).postIssueReport(issue);
             return null;
         }

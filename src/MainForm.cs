@@ -197,10 +197,10 @@ namespace VELBELIX
             // seconds after launch.
             this.captured_at = time();
 
-            this.logger.Line("A", "********** VELBELIX CLIENT APP LAUNCHED **********");
-            this.logger.Line("A", "VELBELIX Build Version: " + Common.VERSION);
-            this.logger.Line("A", "OS Version: " + os.VersionString);
-            this.logger.Line("A", "Waiting for FUSIPC connection...");
+            this.logger.Line(DebugLogger.TYPE_APP, "********** VELBELIX CLIENT APP LAUNCHED **********");
+            this.logger.Line(DebugLogger.TYPE_APP, "VELBELIX Build Version: " + Common.VERSION);
+            this.logger.Line(DebugLogger.TYPE_APP, "OS Version: " + os.VersionString);
+            this.logger.Line(DebugLogger.TYPE_APP, "Waiting for FUSIPC connection...");
 
 
             // A configured folder that no longer exists is cleared and saved, so the warning is
@@ -215,7 +215,7 @@ namespace VELBELIX
                 }
                 else
                 {
-                    logger.Line("E", "Screenshot path (" + Settings.Default.screenshot_path + ") cannot be found, disabling geotagging!");
+                    logger.Line(DebugLogger.TYPE_EXCEPTION, "Screenshot path (" + Settings.Default.screenshot_path + ") cannot be found, disabling geotagging!");
                     Settings.Default.screenshot_path = "";
                     Settings.Default.Save();
                 }
@@ -224,7 +224,7 @@ namespace VELBELIX
 
             if (Settings.Default.helicopter_support == true)
             {
-                logger.Line("A", "Helicopter support (experimental) is enabled!");
+                logger.Line(DebugLogger.TYPE_APP, "Helicopter support (experimental) is enabled!");
             }
 
             if (DEBUG_ENABLED == true)
@@ -247,7 +247,7 @@ namespace VELBELIX
             // Auto start API services (if enabled)
             if (Settings.Default.live_enabled && Settings.Default.api_services_enabled && Settings.Default.api_auto_start)
             {
-                logger.Line("A", "Auto-starting Data Connector...");
+                logger.Line(DebugLogger.TYPE_APP, "Auto-starting Data Connector...");
                 startApiServices();
             }
         }
@@ -348,7 +348,7 @@ namespace VELBELIX
                 {
                     simulator.detect();
 
-                    this.logger.Line("A", "Detected: " + simulator.FlightSim);
+                    this.logger.Line(DebugLogger.TYPE_APP, "Detected: " + simulator.FlightSim);
 
                     if ((discordRPClient == null || !discordRPClient.isStarted()) && Settings.Default.live_enabled && !Settings.Default.drpc_disabled)
                     {
@@ -357,7 +357,7 @@ namespace VELBELIX
                     }
                     else
                     {
-                        this.logger.Line("A", "Discord features have been disabled by the user!");
+                        this.logger.Line(DebugLogger.TYPE_APP, "Discord features have been disabled by the user!");
                     }
                 }
 
@@ -498,7 +498,7 @@ namespace VELBELIX
                 // If sim closed, VELBELIX is running, Not set to startup and was connected, the close the app!
                 if (was_connected && Settings.Default.app_auto_close && !Settings.Default.app_auto_start)
                 {
-                    this.logger.Line("A", "Auto-closing the application (with the sim) based on user settings.");
+                    this.logger.Line(DebugLogger.TYPE_APP, "Auto-closing the application (with the sim) based on user settings.");
 
                     // The current guid goes as the old guid, with an empty jfsn, so this last
                     // point reports the flight as ended.
@@ -514,7 +514,7 @@ namespace VELBELIX
 
                     if (joinFsClient != null && JoinFSHelper.FeatureCanBeUsed() == true && joinFsClient.CheckIsRunningByProcessFilePath(Settings.Default.jfs_exe_path))
                     {
-                        this.logger.Line("A", "Auto-closing JoinFS...");
+                        this.logger.Line(DebugLogger.TYPE_APP, "Auto-closing JoinFS...");
 
                         joinFsClient.ForceQuit();
                     }                    
@@ -712,7 +712,7 @@ namespace VELBELIX
             payload.isf = Settings.Default.disable_logging_short;
             payload.jfsn = getJfsnString();
 
-            this.logger.Line("F", "Aircraft [" + payload.name + "] has landed at [" + payload.lat.ToString() + "," + payload.lng.ToString() + "] for flight [" + payload.guid + "]");
+            this.logger.Line(DebugLogger.TYPE_FLIGHT, "Aircraft [" + payload.name + "] has landed at [" + payload.lat.ToString() + "," + payload.lng.ToString() + "] for flight [" + payload.guid + "]");
 
             if (Settings.Default.sim_notify_landing == true)
             {
@@ -736,7 +736,7 @@ namespace VELBELIX
             // This check only logs. The short-flight flag itself travels in payload.isf.
             if (Settings.Default.disable_logging_short == true && payload.time < (15 * 60))
             {
-                this.logger.Line("F", "Flight [" + payload.guid + "] is less than 15 minutes, report will be ignored by FsHub as user has enabled the 'Ignore short flights' setting!");
+                this.logger.Line(DebugLogger.TYPE_FLIGHT, "Flight [" + payload.guid + "] is less than 15 minutes, report will be ignored by FsHub as user has enabled the 'Ignore short flights' setting!");
             }
 
             // With touch-and-go uploads allowed, the report goes out now and takeoff is re-armed.
@@ -827,7 +827,7 @@ namespace VELBELIX
                 }
                 catch (System.IO.IOException ex)
                 {
-                    this.logger.Line("E", "Could not save landing data to the Landing Stats CSV file, it may already be open by another program and must ensure that it is not open in future (when you land). Exception message is: " + ex.Message);
+                    this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not save landing data to the Landing Stats CSV file, it may already be open by another program and must ensure that it is not open in future (when you land). Exception message is: " + ex.Message);
                 }
             }
         }
@@ -884,7 +884,7 @@ namespace VELBELIX
             payload.pitch = blackbox.data.getPitch();
             payload.jfsn = getJfsnString();
 
-            this.logger.Line("F", "Aircraft [" + payload.name + "] has taken off from [" + payload.lat.ToString() + "," + payload.lng.ToString() + "] for flight [" + payload.guid + "]");
+            this.logger.Line(DebugLogger.TYPE_FLIGHT, "Aircraft [" + payload.name + "] has taken off from [" + payload.lat.ToString() + "," + payload.lng.ToString() + "] for flight [" + payload.guid + "]");
 
             this.sendTakeOff(payload);
 
@@ -924,7 +924,7 @@ namespace VELBELIX
                         {
                             dto.FsuipcConnected = false;
                         }
-                        this.logger.Line("A", "FSUIPC connection was disconnected!");
+                        this.logger.Line(DebugLogger.TYPE_APP, "FSUIPC connection was disconnected!");
                         previously_connected = false;
                     }
                 }
@@ -944,7 +944,7 @@ namespace VELBELIX
                         {
                             dto.FsuipcConnected = true;
                         }
-                        this.logger.Line("A", "Now connected to FSUIPC! Simulator version: " + simulator.FlightSim + " (" + blackbox.data.getSimVersion() + ") via " + simulator.ConnectionMethod);
+                        this.logger.Line(DebugLogger.TYPE_APP, "Now connected to FSUIPC! Simulator version: " + simulator.FlightSim + " (" + blackbox.data.getSimVersion() + ") via " + simulator.ConnectionMethod);
                         previously_connected = true;
                     }
                 }
@@ -1082,7 +1082,7 @@ namespace VELBELIX
                 discordRPClient.CloseConnectionAndDispose();
             }
 
-            this.logger.Line("A", "New flight GUID generated: " + flight_guid.ToString());
+            this.logger.Line(DebugLogger.TYPE_APP, "New flight GUID generated: " + flight_guid.ToString());
 
             if (Settings.Default.sim_notify_new_flight == true)
             {
@@ -1128,7 +1128,7 @@ namespace VELBELIX
                 discordRPClient = null;
             }
 
-            this.logger.Line("A", "Closing VELBELIX client (user clicked on File > Exit).");
+            this.logger.Line(DebugLogger.TYPE_APP, "Closing VELBELIX client (user clicked on File > Exit).");
 
             Application.Exit();
         }
@@ -1286,7 +1286,7 @@ namespace VELBELIX
             // If data connector was running but user unlinked FsHub wipe settings restart just incase they relink again later
             if (Settings.Default.live_enabled == false && Settings.Default.live_email == "" && api_services_running == true)
             {
-                this.logger.Line("A", "Stopping API services as FsHub has been unlinked!");
+                this.logger.Line(DebugLogger.TYPE_APP, "Stopping API services as FsHub has been unlinked!");
                 stopApiServices();
             }
         }
@@ -1364,7 +1364,7 @@ namespace VELBELIX
 
         public void hideMainClientWindow()
         {
-            this.logger.Line("A", "Hiding client window to System Tray.");
+            this.logger.Line(DebugLogger.TYPE_APP, "Hiding client window to System Tray.");
             this.Hide();
             this.Visible = false;
         }
@@ -1397,13 +1397,13 @@ namespace VELBELIX
         {
             if (VELBELIX.Properties.Settings.Default.app_auto_start)
             {
-                this.logger.Line("A", "Starting VELBELIX in \"BlackBox\" mode");
+                this.logger.Line(DebugLogger.TYPE_APP, "Starting VELBELIX in \"BlackBox\" mode");
                 this.hideMainClientWindow();
             }
             else
             {
                 showMainClientWindow();
-                this.logger.Line("A", "Starting VELBELIX in \"Standard\" mode");
+                this.logger.Line(DebugLogger.TYPE_APP, "Starting VELBELIX in \"Standard\" mode");
             }
         }
 
@@ -1416,7 +1416,7 @@ namespace VELBELIX
                 discordRPClient = null;
             }
 
-            this.logger.Line("A", "Closing VELBELIX client (user clicked in the the system tray context menu) ");
+            this.logger.Line(DebugLogger.TYPE_APP, "Closing VELBELIX client (user clicked in the the system tray context menu) ");
 
             if (flight_guid.ToString() != MainForm.BLANK_GUID)
             {
@@ -1529,7 +1529,7 @@ namespace VELBELIX
                 {
                     is_paused = true;
 
-                    this.logger.Line("A", "Flight is now paused!");
+                    this.logger.Line(DebugLogger.TYPE_APP, "Flight is now paused!");
 
                     this.time_flight.Stop();
                 }
@@ -1540,7 +1540,7 @@ namespace VELBELIX
                 {
                     this.time_flight.Start();
 
-                    this.logger.Line("A", "Flight is now un-paused!");
+                    this.logger.Line(DebugLogger.TYPE_APP, "Flight is now un-paused!");
                     is_paused = false;
                 }
             }
@@ -1580,7 +1580,7 @@ namespace VELBELIX
         {
             if (Settings.Default.guid.ToString() == MainForm.BLANK_GUID)
             {
-                this.logger.Line("A", "New client installation detected!");
+                this.logger.Line(DebugLogger.TYPE_APP, "New client installation detected!");
                 Settings.Default.guid = Guid.NewGuid();
                 Settings.Default.Save();
             }
@@ -1619,7 +1619,7 @@ namespace VELBELIX
         /// </summary>
         private void btnLoadOrgs_Click(object sender, EventArgs e)
         {
-            this.logger.Line("A", "Retrieving virtual airline orgs from FsHub");
+            this.logger.Line(DebugLogger.TYPE_APP, "Retrieving virtual airline orgs from FsHub");
 
             btnLoadOrgs.Enabled = false;
 
@@ -1673,8 +1673,8 @@ namespace VELBELIX
             }
             catch (WebException webEx)
             {
-                this.logger.Line("E", "Unable to retrieve the list of user airlines when attempting to load them");
-                this.logger.Line("E", webEx.Message);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Unable to retrieve the list of user airlines when attempting to load them");
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, webEx.Message);
 
                 MessageBox.Show(this, "We could not retreieve your airlines, please check you have a valid Pilot Token and that you are connected to the internet.", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
@@ -1713,7 +1713,7 @@ namespace VELBELIX
                 }
             }
 
-            this.logger.Line("A", "Active airline set to: " + abbrText);
+            this.logger.Line(DebugLogger.TYPE_APP, "Active airline set to: " + abbrText);
 
             Settings.Default.airline_active = abbrText;
             Settings.Default.airline_token = selectedTokenValue;
@@ -1741,7 +1741,7 @@ namespace VELBELIX
                         resetDefaultStyle();
                     }
                     else{
-                        this.logger.Line("E",
+                        this.logger.Line(DebugLogger.TYPE_EXCEPTION,
                                         "The selected airline did not exist in the airline cache or does not have configured airline branding, if you think you should see custom sytlying for this VA please sync your airlines again and try again! " +
                                         exc.Message);
 
@@ -1943,13 +1943,13 @@ namespace VELBELIX
                 }
                 else
                 {
-                    this.logger.Line("E", "No airline icon configured by the VA owner for the selected airline [" + airline.abbr + "], using the default VELBELIX icon file instead, you can try \"syncing\" your list of airline again incase it was uploaded recently!");
+                    this.logger.Line(DebugLogger.TYPE_EXCEPTION, "No airline icon configured by the VA owner for the selected airline [" + airline.abbr + "], using the default VELBELIX icon file instead, you can try \"syncing\" your list of airline again incase it was uploaded recently!");
                     pcbAirlineLogo.Image = new System.Drawing.Bitmap(Path.Combine(Common.BASE_VELBELIX_INSTALL_PATH, "default-va-logo.png"));
                 }
             }
             catch (ArgumentException)
             {
-                this.logger.Line("E", "Could not load the VA icon from disk cache, resetting GUI to default, user should click the SYNC button again which should resolve this issue!");
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not load the VA icon from disk cache, resetting GUI to default, user should click the SYNC button again which should resolve this issue!");
             }
         }
 
@@ -2092,7 +2092,7 @@ namespace VELBELIX
                 });
             }
 
-            this.logger.Line("A", "********** VELBELIX CLIENT APP TERMINATED **********");
+            this.logger.Line(DebugLogger.TYPE_APP, "********** VELBELIX CLIENT APP TERMINATED **********");
         }
 
         private void flightPlanoptionalToolStripMenuItem_Click(object sender, EventArgs e)
@@ -2208,7 +2208,7 @@ namespace VELBELIX
            
             if (res == DialogResult.Yes)
             {
-                this.logger.Line("A", "User started VELBELIX client cache reset.");
+                this.logger.Line(DebugLogger.TYPE_APP, "User started VELBELIX client cache reset.");
 
                 // Reset all AIRLINE persisted settings
                 Settings.Default.airline_active = null;
@@ -2231,7 +2231,7 @@ namespace VELBELIX
                         }
                         catch (System.IO.IOException exp)
                         {
-                            this.logger.Line("E", "Skipped the cache file " + fi.Name + ", it could not be deleted: " + exp.Message);
+                            this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Skipped the cache file " + fi.Name + ", it could not be deleted: " + exp.Message);
                         }
                     }
                     foreach (DirectoryInfo di in myDir.GetDirectories())
@@ -2241,16 +2241,16 @@ namespace VELBELIX
                 }
                 catch (System.IO.IOException exp)
                 {
-                    this.logger.Line("E", "Unable to totally clear the cache, but should be ok (likely to be the current active VA icon file), Exception was: " + exp.Message);
+                    this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Unable to totally clear the cache, but should be ok (likely to be the current active VA icon file), Exception was: " + exp.Message);
                 }
                 resetDefaultStyle();
 
-                this.logger.Line("A", "VELBELIX airline cache reset completed, now restarting VELBELIX client...");
+                this.logger.Line(DebugLogger.TYPE_APP, "VELBELIX airline cache reset completed, now restarting VELBELIX client...");
                 Application.Restart();
             }
             else if (res == DialogResult.No)
             {
-                this.logger.Line("A", "User aborted VELBELIX airline cache reset.");
+                this.logger.Line(DebugLogger.TYPE_APP, "User aborted VELBELIX airline cache reset.");
             }
         }
 
@@ -2288,7 +2288,7 @@ namespace VELBELIX
             }
             catch (Exception)
             {
-                this.logger.Line("E", "REST services failed to stop, services not appear to have previously been running!");
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "REST services failed to stop, services not appear to have previously been running!");
             }
         }
 
@@ -2306,9 +2306,9 @@ namespace VELBELIX
         {
             if( !Directory.Exists(Common.CHARTS_CACHE_PATH) )
             {
-                this.logger.Line("A", "Charts directory does not exist so creating it now...");
+                this.logger.Line(DebugLogger.TYPE_APP, "Charts directory does not exist so creating it now...");
                 Directory.CreateDirectory(Common.CHARTS_CACHE_PATH);
-                this.logger.Line("A", "Charts directory created successfully!");
+                this.logger.Line(DebugLogger.TYPE_APP, "Charts directory created successfully!");
             }
 
             Process.Start("explorer.exe", VELBELIX.Common.CHARTS_CACHE_PATH);
@@ -2390,7 +2390,7 @@ namespace VELBELIX
         {
             if (MessageBox.Show("VELBELIX does a great job of automatically detecting your current flight phase, but in the event you would like or need to force (initialise) a new flight you can do it now if you wish.\r\rThis is only really useful if you are using FsHub for flight recording purposes.\r\rIt is strongly advised NOT to do this if you are mid-flight as you will lose flight tracking information!\r\r Are you sure you would like to continue?", "Confirm new flight?", MessageBoxButtons.OKCancel, MessageBoxIcon.Warning) == DialogResult.OK)
             {
-                this.logger.Line("A", "A new flight was manually initiated by the user.");
+                this.logger.Line(DebugLogger.TYPE_APP, "A new flight was manually initiated by the user.");
                 newFlightGuid();
             }
         }
@@ -2480,7 +2480,7 @@ namespace VELBELIX
 
         private void StartAndConnectFsHubWorld()
         {
-            this.logger.Line("A", "Manually connecting to the Fshub World (JoinFS) hub");
+            this.logger.Line(DebugLogger.TYPE_APP, "Manually connecting to the Fshub World (JoinFS) hub");
 
             if (joinFsClient == null)
             {
@@ -2492,7 +2492,7 @@ namespace VELBELIX
 
         private void StopAndDisconnectFsHubWorld()
         {
-            this.logger.Line("A", "Manually disconnecting from FsHub World and closing the JoinFS client.");
+            this.logger.Line(DebugLogger.TYPE_APP, "Manually disconnecting from FsHub World and closing the JoinFS client.");
 
             if (joinFsClient != null)
             {
@@ -2560,7 +2560,7 @@ namespace VELBELIX
                 }
             }
             catch(Exception){
-                this.logger.Line("E", "Could not determine process running state for JoinFS.");
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not determine process running state for JoinFS.");
             }
             
         }

@@ -73,7 +73,7 @@ namespace VELBELIX
             }
             catch (System.Net.WebException excep)
             {
-                logger.Line("E", "Could not sync route with EldaVik, error was: " + excep.Message);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not sync route with EldaVik, error was: " + excep.Message);
             }
 
             return new FlightPlanEntity();
@@ -114,25 +114,25 @@ namespace VELBELIX
                     {
                         if (responseContent.Contains("Error: Unknown UserID"))
                         {
-                            logger.Line("E", "SimBrief error: SimBrief API reported that the alias (username) is not valid.");
+                            logger.Line(DebugLogger.TYPE_EXCEPTION, "SimBrief error: SimBrief API reported that the alias (username) is not valid.");
                             throw new RoutePlannerServiceException("Your SimBrief username does not appear to be valid.\r\rPlease check your SimBrief alias (username) in your EldaVik account settings!");
                         }
                         else if (responseContent.Contains("Error: No flight plan on file for the specified user"))
                         {
-                            logger.Line("E", "SimBrief error: No flight plan has been created, user should create and save a flight plan on SimBreif first!");
+                            logger.Line(DebugLogger.TYPE_EXCEPTION, "SimBrief error: No flight plan has been created, user should create and save a flight plan on SimBreif first!");
                             throw new RoutePlannerServiceException("SimBrief reported that you have not created any flight plans as yet.\r\rPlease generate and save a flight plan on SimBrief and then try the import again!");
                         }
                     }
                     // A 404 means no SimBrief alias is stored in the pilot's profile.
                     if (errorCode == 404)
                     {
-                        logger.Line("E", "SimBrief alias (username) not set in the user's EldaVik profile settings, set username (alias) at https://eldavik.example/settings/profile");
+                        logger.Line(DebugLogger.TYPE_EXCEPTION, "SimBrief alias (username) not set in the user's EldaVik profile settings, set username (alias) at https://eldavik.example/settings/profile");
                         throw new RoutePlannerServiceException("Before you can use the SimBrief Fetch (API) feature you must set your SimBrief alias (username) in your EldaVik User Profile.\r\rPlease configure your SimBrief alias (username) at eldavik.example and then try again!");
                     }
                 }
                 // Any other HTTP status, a timeout or an unreachable host becomes a generic
                 // RoutePlannerServiceException, so the caller only has to catch that one type.
-                logger.Line("E", "Unknown error occured trying to access the SimBrief Direct flight plan endpoint.");
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Unknown error occured trying to access the SimBrief Direct flight plan endpoint.");
                 throw new RoutePlannerServiceException("Sorry but an unknown error occurred, please check your internet connection and try again.\r\rIf this problem persists, contact the EldaVik team for support!");
             }
 
@@ -243,8 +243,8 @@ namespace VELBELIX
             }
             catch (Exception excep)
             {
-                logger.Line("E", "Error when trying to reset the active flight plan:");
-                logger.Line("E", excep.StackTrace);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Error when trying to reset the active flight plan:");
+                logger.Line(DebugLogger.TYPE_EXCEPTION, excep.StackTrace);
             }
 
             return false;
@@ -527,8 +527,8 @@ namespace VELBELIX
             }
             catch (WebException excep)
             {
-                logger.Line("E", "Web Services error:");
-                logger.Line("E", excep.Message);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Web Services error:");
+                logger.Line(DebugLogger.TYPE_EXCEPTION, excep.Message);
             }
 
             // After a network or HTTP error, a fresh PilotStatus is returned instead of the
@@ -580,8 +580,8 @@ namespace VELBELIX
             }
             catch (WebException excep)
             {
-                logger.Line("E", "Web Services error:");
-                logger.Line("E", excep.Message);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Web Services error:");
+                logger.Line(DebugLogger.TYPE_EXCEPTION, excep.Message);
             }
         }
         /// <summary>
@@ -628,8 +628,8 @@ namespace VELBELIX
             }
             catch (WebException excep)
             {
-                logger.Line("E", "Web Services error:");
-                logger.Line("E", excep.Message);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Web Services error:");
+                logger.Line(DebugLogger.TYPE_EXCEPTION, excep.Message);
             }
         }
 

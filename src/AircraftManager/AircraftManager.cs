@@ -55,7 +55,7 @@ namespace VELBELIX.AircraftManager
                 }
                 catch (Exception ex)
                 {
-                    this.logger.Line("E", "Could not read the aircraft profile [" + file + "], the default profile is used instead: " + ex.Message);
+                    this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not read the aircraft profile [" + file + "], the default profile is used instead: " + ex.Message);
                     profile = null;
                 }
             }
@@ -93,7 +93,7 @@ namespace VELBELIX.AircraftManager
             }
 
             this.activeAircraft = profile;
-            this.logger.Line("A", "Active aircraft is [" + label + "]" + (profile.IsDefault ? " using the default profile." : " using its saved profile."));
+            this.logger.Line(DebugLogger.TYPE_APP, "Active aircraft is [" + label + "]" + (profile.IsDefault ? " using the default profile." : " using its saved profile."));
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace VELBELIX.AircraftManager
             string folder = folderFor(profile.AircraftLabel);
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, PROFILE_FILE_NAME), JsonConvert.SerializeObject(profile, Formatting.Indented));
-            this.logger.Line("A", "Saved the aircraft profile for [" + profile.AircraftLabel + "].");
+            this.logger.Line(DebugLogger.TYPE_APP, "Saved the aircraft profile for [" + profile.AircraftLabel + "].");
         }
     }
 }

@@ -31,7 +31,7 @@ namespace VELBELIX.Airlines
                 }
                 catch (JsonException ex)
                 {
-                    this.logger.Line("E", "The airline cache file could not be read, sync your airlines again: " + ex.Message);
+                    this.logger.Line(DebugLogger.TYPE_EXCEPTION, "The airline cache file could not be read, sync your airlines again: " + ex.Message);
                 }
             }
         }
@@ -44,7 +44,7 @@ namespace VELBELIX.Airlines
             index(json);
             Directory.CreateDirectory(Common.DISK_CACHE_PATH);
             File.WriteAllText(cacheFile, json);
-            this.logger.Line("A", "Airline cache written with " + airlines.Count + " airline(s)");
+            this.logger.Line(DebugLogger.TYPE_APP, "Airline cache written with " + airlines.Count + " airline(s)");
         }
 
         public Dictionary<string, AirlineEntity> All()

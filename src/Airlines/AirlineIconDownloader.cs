@@ -30,17 +30,17 @@ namespace VELBELIX.Airlines
                 {
                     if (string.IsNullOrEmpty(airline.iconUrl))
                     {
-                        this.logger.Line("A", "No icon configured for airline [" + airline.abbr + "], skipping");
+                        this.logger.Line(DebugLogger.TYPE_APP, "No icon configured for airline [" + airline.abbr + "], skipping");
                         continue;
                     }
                     try
                     {
                         client.DownloadFile(airline.iconUrl, Path.Combine(Common.DISK_CACHE_PATH, airline.abbr + ".png"));
-                        this.logger.Line("A", "Downloaded icon for airline [" + airline.abbr + "]");
+                        this.logger.Line(DebugLogger.TYPE_APP, "Downloaded icon for airline [" + airline.abbr + "]");
                     }
                     catch (WebException ex)
                     {
-                        this.logger.Line("E", "Could not download the icon for airline [" + airline.abbr + "] from " + airline.iconUrl + ": " + ex.Message);
+                        this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not download the icon for airline [" + airline.abbr + "] from " + airline.iconUrl + ": " + ex.Message);
                     }
                 }
             }

@@ -75,7 +75,7 @@ namespace VELBELIX.ApiServer
 
             var endpoint = new IPEndPoint(IPAddress.Loopback, Settings.Default.ws_http_port);
             var token = tcs.Token;
-            this.logger.Line("A", "Starting REST services on http://" + endpoint + "/");
+            this.logger.Line(DebugLogger.TYPE_APP, "Starting REST services on http://" + endpoint + "/");
             Task.Run(async () =>
             {
                 try
@@ -84,7 +84,7 @@ namespace VELBELIX.ApiServer
                 }
                 catch (Exception e)
                 {
-                    this.logger.Line("E", "REST services stopped with an error: " + e.Message);
+                    this.logger.Line(DebugLogger.TYPE_EXCEPTION, "REST services stopped with an error: " + e.Message);
                 }
             });
         }
@@ -92,18 +92,18 @@ namespace VELBELIX.ApiServer
         public void Stop()
         {
             tcs.Cancel();
-            this.logger.Line("A", "REST services stopped.");
+            this.logger.Line(DebugLogger.TYPE_APP, "REST services stopped.");
         }
 
         private Task log(Ceen.IHttpContext context, Exception exception, DateTime started, TimeSpan duration)
         {
             if (exception != null)
             {
-                this.logger.Line("E", "REST " + context.Request.Path + " failed: " + exception.Message);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "REST " + context.Request.Path + " failed: " + exception.Message);
             }
             else
             {
-                this.logger.Line("W", "REST " + context.Request.Path + " " + (int)context.Response.StatusCode);
+                this.logger.Line(DebugLogger.TYPE_WEB, "REST " + context.Request.Path + " " + (int)context.Response.StatusCode);
             }
             return Task.CompletedTask;
         }

@@ -54,9 +54,9 @@ namespace VELBELIX.Charts
         {
             if (!Directory.Exists(Common.CHARTS_CACHE_PATH))
             {
-                logger.Line("A", "Charts directory does not exist so creating it now...");
+                logger.Line(DebugLogger.TYPE_APP, "Charts directory does not exist so creating it now...");
                 Directory.CreateDirectory(Common.CHARTS_CACHE_PATH);
-                logger.Line("A", "Charts directory created successfully!");
+                logger.Line(DebugLogger.TYPE_APP, "Charts directory created successfully!");
             }
         }
 

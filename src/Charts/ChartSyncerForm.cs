@@ -119,7 +119,7 @@ namespace VELBELIX.Charts
                         }
                         catch (AggregateException ex)
                         {
-                            logger.Line("E", "Chart download failed for " + uri + ": " + ex.InnerException.Message);
+                            logger.Line(DebugLogger.TYPE_EXCEPTION, "Chart download failed for " + uri + ": " + ex.InnerException.Message);
                             item.SubItems[2].Text = "Failed";
                             failed++;
                         }
@@ -127,17 +127,17 @@ namespace VELBELIX.Charts
                     pbSync.Value = i + 1;
                 }
 
-                logger.Line("A", "Chart sync done: " + fetched + " fetched, " + skipped + " skipped, " + failed + " failed");
+                logger.Line(DebugLogger.TYPE_APP, "Chart sync done: " + fetched + " fetched, " + skipped + " skipped, " + failed + " failed");
                 lblStatus.Text = "Fetched " + fetched + ", skipped " + skipped + ", failed " + failed + ".";
             }
             catch (WebException ex)
             {
-                logger.Line("E", "Could not retrieve the chart list: " + ex.Message);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not retrieve the chart list: " + ex.Message);
                 lblStatus.Text = "Could not retrieve your chart list: " + ex.Message;
             }
             catch (JsonException ex)
             {
-                logger.Line("E", "The chart service refused the list: " + ex.Message);
+                logger.Line(DebugLogger.TYPE_EXCEPTION, "The chart service refused the list: " + ex.Message);
                 lblStatus.Text = "The chart service did not return a chart list, check your pilot token.";
             }
             btnSync.Enabled = true;

@@ -44,14 +44,14 @@ namespace VELBELIX.FlightRecorder
         {
             if (id == STOP_RECORDING)
             {
-                this.logger.Line("A", "Flight recording stopped: " + recordingPath);
+                this.logger.Line(DebugLogger.TYPE_APP, "Flight recording stopped: " + recordingPath);
                 recordingPath = null;
                 return;
             }
             recordingPath = Path.Combine(logDir, id);
             sequence = 0;
             Directory.CreateDirectory(recordingPath);
-            this.logger.Line("A", "Flight recording started: " + recordingPath);
+            this.logger.Line(DebugLogger.TYPE_APP, "Flight recording started: " + recordingPath);
         }
     }
 }

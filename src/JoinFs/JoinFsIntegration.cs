@@ -60,7 +60,7 @@ namespace VELBELIX.JoinFs
 
             if (process != null)
             {
-                this.logger.Line("A", "Closing JoinFS.");
+                this.logger.Line(DebugLogger.TYPE_APP, "Closing JoinFS.");
                 process.Kill();
                 process.WaitForExit(5000);
             }
@@ -82,17 +82,17 @@ namespace VELBELIX.JoinFs
 
             if (!File.Exists(exePath))
             {
-                this.logger.Line("E", "JoinFS not found at " + exePath);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "JoinFS not found at " + exePath);
                 throw new JoinFsClientNotFoundException("JoinFS could not be found at \"" + exePath + "\".\r\rPlease check its path in Edit > Live traffic > Preferences.");
             }
 
             if (CheckIsRunningByProcessFilePath(exePath))
             {
-                this.logger.Line("A", "JoinFS is already running.");
+                this.logger.Line(DebugLogger.TYPE_APP, "JoinFS is already running.");
                 return;
             }
 
-            this.logger.Line("A", "Starting JoinFS and joining " + Common.JOINFS_DN);
+            this.logger.Line(DebugLogger.TYPE_APP, "Starting JoinFS and joining " + Common.JOINFS_DN);
             Process.Start(new ProcessStartInfo(Path.GetFullPath(exePath), "-nickname \"" + Settings.Default.jfs_nickname + "\" -join " + Common.JOINFS_DN) { UseShellExecute = false });
         }
 

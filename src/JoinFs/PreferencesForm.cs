@@ -109,7 +109,7 @@ namespace VELBELIX.JoinFs
             Settings.Default.jfs_show_connect_msg = connectMsgBox.Checked;
             Settings.Default.Save();
 
-            this.logger.Line("A", "JoinFS preferences saved.");
+            this.logger.Line(DebugLogger.TYPE_APP, "JoinFS preferences saved.");
             Close();
         }
     }

@@ -46,7 +46,7 @@ namespace VELBELIX.LandingCsvRecorder
             {
                 column.Width = System.Math.Max(column.Width, TextRenderer.MeasureText(column.Text, list.Font).Width + 16);
             }
-            this.logger.Line("A", "Landing logs window lists " + (rows.Count - 1) + " landings from [" + CsvWriter.FilePath + "].");
+            this.logger.Line(DebugLogger.TYPE_APP, "Landing logs window lists " + (rows.Count - 1) + " landings from [" + CsvWriter.FilePath + "].");
         }
     }
 }

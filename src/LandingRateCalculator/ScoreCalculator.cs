@@ -51,7 +51,7 @@ namespace VELBELIX.LandingRateCalculator
                 while (band < 6 && Math.Abs(fpm) > profile.ScoreFPMLimits[band]) band++;
             }
 
-            this.logger.Line("F", "Landing at " + fpm + " fpm and " + gforce + "g rated [" + ratings[band] + "]" + (gforceOverridesFpm ? " by g-force." : " by rate of descent."));
+            this.logger.Line(DebugLogger.TYPE_FLIGHT, "Landing at " + fpm + " fpm and " + gforce + "g rated [" + ratings[band] + "]" + (gforceOverridesFpm ? " by g-force." : " by rate of descent."));
             return ratings[band];
         }
     }

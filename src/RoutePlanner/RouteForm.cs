@@ -170,7 +170,7 @@ namespace VELBELIX.RoutePlanner
             }
             catch (Exception ex)
             {
-                this.logger.Line("E", "Could not load the company routes of the active airline: " + ex.Message);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not load the company routes of the active airline: " + ex.Message);
             }
         }
 
@@ -218,7 +218,7 @@ namespace VELBELIX.RoutePlanner
             }
             catch (WebException ex)
             {
-                this.logger.Line("E", "Could not set the flight plan: " + ex.Message);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not set the flight plan: " + ex.Message);
                 lblStatus.Text = "The flight plan could not be set, please check it and try again.";
             }
         }
@@ -250,7 +250,7 @@ namespace VELBELIX.RoutePlanner
             }
             catch (WebException ex)
             {
-                this.logger.Line("E", "Could not load company route " + route.Value + ": " + ex.Message);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not load company route " + route.Value + ": " + ex.Message);
             }
         }
 

@@ -30,7 +30,7 @@ namespace VELBELIX.ScreenshotWatcher
             watcher = new FileSystemWatcher(path);
             watcher.Created += (s, e) => tag(e.FullPath);
             watcher.EnableRaisingEvents = true;
-            this.logger.Line("A", "Watching " + path + " for new screenshots to geotag.");
+            this.logger.Line(DebugLogger.TYPE_APP, "Watching " + path + " for new screenshots to geotag.");
         }
 
         /// <summary>
@@ -70,11 +70,11 @@ namespace VELBELIX.ScreenshotWatcher
                 exif.SetGpsLatitude(GeoCoordinate.FromDecimal(decimal.Parse(lat, NumberStyles.Float, CultureInfo.InvariantCulture), true));
                 exif.SetGpsLongitude(GeoCoordinate.FromDecimal(decimal.Parse(lng, NumberStyles.Float, CultureInfo.InvariantCulture), false));
                 exif.Save();
-                this.logger.Line("A", "Geotagged screenshot " + file + " at " + lat + ", " + lng);
+                this.logger.Line(DebugLogger.TYPE_APP, "Geotagged screenshot " + file + " at " + lat + ", " + lng);
             }
             catch (Exception ex)
             {
-                this.logger.Line("E", "Could not geotag screenshot " + file + ": " + ex.Message);
+                this.logger.Line(DebugLogger.TYPE_EXCEPTION, "Could not geotag screenshot " + file + ": " + ex.Message);
             }
         }
     }
