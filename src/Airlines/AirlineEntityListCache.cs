@@ -64,12 +64,12 @@ namespace VELBELIX.Airlines
 
         private void index(string json)
         {
-            var list = new Dictionary<string, AirlineEntity>();
+            var byAbbr = new Dictionary<string, AirlineEntity>();
             foreach (AirlineEntity airline in JsonConvert.DeserializeObject<List<AirlineEntity>>(json))
             {
-                list[airline.abbr] = airline;
+                byAbbr[airline.abbr] = airline;
             }
-            airlines = list;
+            airlines = byAbbr;
         }
     }
 }

@@ -13,13 +13,13 @@ namespace VELBELIX.RoutePlanner
 
         public AirlineRoutes(string json)
         {
-            JObject b = JObject.Parse(json);
-            error = (bool)b["error"];
+            JObject body = JObject.Parse(json);
+            error = (bool)body["error"];
             if (error)
                 return;
-            foreach (JObject r in (JArray)b["routes"])
+            foreach (JObject route in (JArray)body["routes"])
             {
-                routes.Add(new RouteMenu() { Value = (int)r["id"], Text = (string)r["title"] });
+                routes.Add(new RouteMenu() { Value = (int)route["id"], Text = (string)route["title"] });
             }
         }
     }

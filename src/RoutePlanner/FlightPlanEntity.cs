@@ -21,11 +21,11 @@ namespace VELBELIX.RoutePlanner
 
         public FlightPlanCandidateEntity(string json)
         {
-            JObject b;
+            JObject candidate;
             try
             {              
                  // Invalid JSON leaves every field null instead of throwing.
-                 b = JObject.Parse(json);
+                 candidate = JObject.Parse(json);
             }
             catch (Exception)
             {
@@ -33,14 +33,14 @@ namespace VELBELIX.RoutePlanner
             }
             // A missing "flight_level" key throws here rather than returning; only an empty value
             // leaves the fields null.
-            if ((b["flight_level"]).ToString().Length < 1)
+            if (candidate["flight_level"].ToString().Length < 1)
                 return;
-            CallSign = (string)b["callsign"];
-            CruiseLevel = (string)b["flight_level"];
-            RouteDescription = (string)b["route"];
-            Sbrid = (string)b["sbrid"];
-            DepTime = (string)b["dep_time"];
-            ArrTime = (string)b["arr_time"];
+            CallSign = (string)candidate["callsign"];
+            CruiseLevel = (string)candidate["flight_level"];
+            RouteDescription = (string)candidate["route"];
+            Sbrid = (string)candidate["sbrid"];
+            DepTime = (string)candidate["dep_time"];
+            ArrTime = (string)candidate["arr_time"];
         }
 
         public static FlightPlanCandidateEntity Deserialize(string serial)
@@ -79,10 +79,10 @@ namespace VELBELIX.RoutePlanner
             // Kept before parsing so Serialize returns the exact input text, even when parsing
             // fails or the plan is unset.
             serial = json;
-            JObject b;
+            JObject plan;
             try
             {
-                b = JObject.Parse(json);
+                plan = JObject.Parse(json);
             }catch(Exception)
             {
                 return;
@@ -90,28 +90,28 @@ namespace VELBELIX.RoutePlanner
 
             // A missing "is_set" key throws on the cast; false leaves every field but serial at
             // its default and RouteLog empty.
-            if ((bool)b["is_set"] == false)
+            if ((bool)plan["is_set"] == false)
                 return;
 
-            PlanId = (int)b["data"]["id"];
-            Sbrid = (string)b["data"]["sbrid"];
-            CallSign = (string)b["data"]["callsign"];
-            CruiseLevel = (string)b["data"]["crz"];
-            RouteDescription = (string)b["data"]["route"];
-            Overrides = (string)b["data"]["waypoints_overrides"];
-            IgnoredWaypoints = (string)b["data"]["waypoints_ignore"];
-            DepIcao = (string)b["data"]["dep_icao"];
-            ArrIcao = (string)b["data"]["arr_icao"];
-            DepTime = (string)b["data"]["dep_time"];
-            ArrTime = (string)b["data"]["arr_time"];
-            Distance = (string)b["data"]["line_dist"];
-            TrackDistance = (string)b["data"]["track_dist"];
+            PlanId = (int)plan["data"]["id"];
+            Sbrid = (string)plan["data"]["sbrid"];
+            CallSign = (string)plan["data"]["callsign"];
+            CruiseLevel = (string)plan["data"]["crz"];
+            RouteDescription = (string)plan["data"]["route"];
+            Overrides = (string)plan["data"]["waypoints_overrides"];
+            IgnoredWaypoints = (string)plan["data"]["waypoints_ignore"];
+            DepIcao = (string)plan["data"]["dep_icao"];
+            ArrIcao = (string)plan["data"]["arr_icao"];
+            DepTime = (string)plan["data"]["dep_time"];
+            ArrTime = (string)plan["data"]["arr_time"];
+            Distance = (string)plan["data"]["line_dist"];
+            TrackDistance = (string)plan["data"]["track_dist"];
 
             // A missing "log" key makes a null JArray, so the loop below throws; an empty array
             // leaves RouteLog empty.
-            JArray a = (JArray)b["data"]["log"];
+            JArray log = (JArray)plan["data"]["log"];
 
-            foreach (JObject leg in a)
+            foreach (JObject leg in log)
             {
                 Leg l = new Leg()
                 {
