@@ -13,7 +13,6 @@ namespace VELBELIX.AircraftManager
     {
         public const string PROFILE_FILE_NAME = "profile.json";
 
-        private DataRecorder blackbox;
         private DebugLogger logger;
 
         /// <summary>
@@ -23,7 +22,6 @@ namespace VELBELIX.AircraftManager
 
         public AircraftManager(DataRecorder blackbox, DebugLogger logger)
         {
-            this.blackbox = blackbox;
             this.logger = logger;
         }
 

@@ -34,7 +34,7 @@ namespace VELBELIX.RoutePlanner
         {
             // Property order matches the field order the app's own JSON uses; null fields still
             // become properties holding JSON null rather than being left out.
-            var json = new JObject(
+            return new JObject(
                 new JProperty("FlightNo", CallSign),
                 new JProperty("CruiseLevel", CruiseLevel),
                 new JProperty("Routing", Routing),
@@ -43,8 +43,6 @@ namespace VELBELIX.RoutePlanner
                 new JProperty("DepTime", DepTime),
                 new JProperty("ArrTime", ArrTime)
             );
-
-            return json;
         }
 
         /// <summary>
@@ -53,7 +51,7 @@ namespace VELBELIX.RoutePlanner
         /// </summary>
         public JObject ToFsHubJsonRequest()
         {
-            var json = new JObject(
+            return new JObject(
                 new JProperty("fno", CallSign),
                 new JProperty("crz", CruiseLevel),
                 new JProperty("routing", Routing),
@@ -62,8 +60,6 @@ namespace VELBELIX.RoutePlanner
                 new JProperty("dep_time", DepTime),
                 new JProperty("arr_time", ArrTime)
             );
-
-            return json;
         }
     }
 }
