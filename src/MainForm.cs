@@ -1609,7 +1609,7 @@ namespace VELBELIX
 
         private void flightLogToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(VELBELIX.Common.BASE_URL + Common.LOGBOOK_URI);
+            Process.Start(Common.BASE_URL + Common.LOGBOOK_URI);
         }
 
         /// <summary>
@@ -2439,7 +2439,7 @@ namespace VELBELIX
 
         private void myAchievementsToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Process.Start(VELBELIX.Common.BASE_URL + Common.ACHIEVEMENTS_URI);
+            Process.Start(Common.BASE_URL + Common.ACHIEVEMENTS_URI);
         }
 
         private void liveTrafficToolStripMenuItem_Click(object sender, EventArgs e)
