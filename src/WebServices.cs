@@ -461,7 +461,7 @@ namespace VELBELIX
             if (Properties.Settings.Default.live_enabled) {
                 token = Properties.Settings.Default.live_token;
             }
-            httpRequest.Timeout = API_TIMEOUT * 1000;
+            httpRequest.Timeout = timeout * 1000;
             httpRequest.Method = method;
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = token;
@@ -542,7 +542,7 @@ namespace VELBELIX
             if (Properties.Settings.Default.live_enabled) {
                 token = Properties.Settings.Default.live_token;
             }
-            httpRequest.Timeout = API_TIMEOUT * 1000;
+            httpRequest.Timeout = timeout * 1000;
             httpRequest.Method = method;
             httpRequest.Headers["X-Client-Guid"] = Properties.Settings.Default.guid.ToString();
             httpRequest.Headers["X-Pilot-Token"] = token;
