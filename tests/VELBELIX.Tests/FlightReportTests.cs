@@ -89,7 +89,7 @@ namespace VELBELIX.Tests
         [Fact]
         public void FirstPositionOfAFlightBringsThePilotStatusLaterOnesKeepIt()
         {
-            string baseUrl = StandIns.Server();
+            StandIns.Server();
             linkPilot();
             WebServices ws = webServices();
             var position = new GpsData { guid = Guid.NewGuid().ToString(), lat = 51.47, lng = -0.45 };
@@ -113,16 +113,17 @@ namespace VELBELIX.Tests
             Assert.Equal("LFPG", anonymous.near_icao);
 
             // A server that cannot be reached drops the earlier status.
-            Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", "http://127.0.0.1:1/");
             try
             {
-                PilotStatus lost = webServices().postGps(position, status);
-                Assert.NotSame(status, lost);
-                Assert.Null(lost.pilot_id);
+                StandIns.WithServiceUnreachable(() =>
+                {
+                    PilotStatus lost = webServices().postGps(position, status);
+                    Assert.NotSame(status, lost);
+                    Assert.Null(lost.pilot_id);
+                });
             }
             finally
             {
-                Environment.SetEnvironmentVariable("ELDAVIK_BASEURL_OVERRIDE", baseUrl);
                 Settings.Default.Reload();
             }
         }
